@@ -1,0 +1,14 @@
+namespace App.Printing {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "15.8.0.0")]
+    internal sealed class AppSettings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static AppSettings defaultInstance = ((AppSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new AppSettings())));
+        
+        public static AppSettings Instance() {
+            return defaultInstance;
+        }
+    }
+}
