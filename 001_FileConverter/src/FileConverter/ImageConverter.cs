@@ -56,7 +56,7 @@ namespace FileConverter
       {
         // The default output keeps the input's directory and base name but gets no extension. XPS
         // pages add their own suffix; image output is saved under this name as is.
-        outputPath = Path.GetDirectoryName(inputPath) + StringTable.PathSeparator() + Path.GetFileNameWithoutExtension(inputPath);
+        outputPath = Path.GetDirectoryName(inputPath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(inputPath);
       }
       else
       {
