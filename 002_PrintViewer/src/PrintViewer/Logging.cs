@@ -32,7 +32,7 @@ namespace PrintViewer {
 				DateTime now = DateTime.Now;
 				// The path is built on first use, so Program.appDataPath must be set before
 				// anything is logged.
-				if (logFilePath == "") logFilePath = Program.appDataPath + "\\" + logFile;
+				if (logFilePath == "") logFilePath = Program.appDataPath + Path.DirectorySeparatorChar + logFile;
 				StreamWriter sw = new StreamWriter(logFilePath, true);
 				sw.Write(now.ToString("g"));
 				sw.Write("\t");

@@ -937,6 +937,9 @@ namespace PrintViewer
 				// Each section loads in its own try block, so a failure in one is logged and the
 				// later sections still load.
 				toolbar.Load();
+				// The sort options that the toolbar loaded disabled are for the user to choose
+				toolStripJobsSortItem.Enabled = toolStripJobsSortOrder.Enabled = true;
+				toolStripPrinterSortItem.Enabled = toolStripPrinterSortOrder.Enabled = true;
 			}
 			catch
 			{

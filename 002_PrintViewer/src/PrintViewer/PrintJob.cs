@@ -337,7 +337,7 @@ namespace PrintViewer {
 		/// <param name="TimeSubmitted"></param>
 		/// <returns></returns>
 		public static string FormatJobFile(uint JobId, DateTime TimeSubmitted) {
-			string file = Program.jobsFolderPath + "\\";
+			string file = Program.jobsFolderPath + Path.DirectorySeparatorChar;
 			file += JobId.ToString("D6") +
 				TimeSubmitted.Year.ToString("D4") +
 				TimeSubmitted.Month.ToString("D2") +
