@@ -61,6 +61,14 @@ namespace Stubs
             File.Delete(Path.Combine(Folder(), job[JobId] + ".spl"));
         }
 
+        /// <summary>
+        /// Tabs and line breaks become spaces, as they would split the index's fields and lines.
+        /// </summary>
+        public static string Clean(string value)
+        {
+            return value.Replace('\t', ' ').Replace('\r', ' ').Replace('\n', ' ');
+        }
+
         public static DateTime TimeSubmitted(string[] job)
         {
             return DateTime.ParseExact(job[Submitted], "yyyyMMddHHmmss", CultureInfo.InvariantCulture,

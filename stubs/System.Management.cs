@@ -115,8 +115,9 @@ namespace System.Management
             else if (methodName == "CancelAllJobs") {
                 foreach (string[] job in SpoolStore.Jobs(records, key)) SpoolStore.DeleteJob(records, job);
             } else if (methodName == "RenamePrinter") {
-                foreach (string[] job in SpoolStore.Jobs(records, key)) job[SpoolStore.JobPrinter] = (string)args[0];
-                printer[SpoolStore.Name] = key = (string)args[0];
+                string newName = SpoolStore.Clean((string)args[0]);
+                foreach (string[] job in SpoolStore.Jobs(records, key)) job[SpoolStore.JobPrinter] = newName;
+                printer[SpoolStore.Name] = key = newName;
             } else {
                 throw new NotSupportedException(className + "." + methodName);
             }

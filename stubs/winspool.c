@@ -167,10 +167,14 @@ static void unload(store *s)
     free(s->r);
 }
 
+/* Tabs and line breaks in a value become spaces, as they would split the index's fields and lines */
 static void set(record *r, int field, const char *value)
 {
+    char *c;
     free(r->f[field]);
     r->f[field] = strdup(value);
+    for (c = r->f[field]; *c; c++)
+        if (*c == '\t' || *c == '\n' || *c == '\r') *c = ' ';
 }
 
 static int is(const record *r, const char *kind, int fields)
@@ -493,7 +497,10 @@ DWORD StartDocPrinterW(handle *h, DWORD level, const DOC_INFO_1W *doc)
     snprintf(text[J_MEDIA], 1024, "%u", h->devmode.dmMediaType);
     s.r = realloc(s.r, (s.n + 1) * sizeof(record));
     r = &s.r[s.n++];
-    for (r->n = 0; r->n < J_FIELDS; r->n++) r->f[r->n] = strdup(text[r->n]);
+    for (r->n = 0; r->n < J_FIELDS; r->n++) {
+        r->f[r->n] = NULL;
+        set(r, r->n, text[r->n]);
+    }
     data_file(path, sizeof path, id);
     if (!(fp = fopen(path, "wb"))) {
         unload(&s);

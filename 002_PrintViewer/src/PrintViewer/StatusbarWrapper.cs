@@ -51,7 +51,7 @@ namespace PrintViewer
             string text = printer.GetName() + ": " + numJobs.ToString() + " job" + (numJobs == 1 ? "" : "s");
 
             if (numJobs > JobsWrapper.MAX_TRIAL_JOBS)
-                text += ", the trial version shows the first " + JobsWrapper.MAX_TRIAL_JOBS + " jobs only";
+                text += ", thumbnails of the first " + JobsWrapper.MAX_TRIAL_JOBS + " only in the trial version";
             if (printer.IsPaused())
                 text += " - Paused";
 
