@@ -44,12 +44,17 @@ namespace PrintViewer.Tests
         public void Start()
         {
             // JobsWrapper caps the thread pool and takes it to be idle when all of it is free; the
-            // test host keeps some pool threads busy, so the pool gets that many more
-            int max, available, ports;
-            ThreadPool.GetMaxThreads(out max, out ports);
-            ThreadPool.GetAvailableThreads(out available, out ports);
+            // test host keeps some pool threads busy, the fewest seen over a moment, so the pool
+            // gets that many more
+            int max, available, ports, hostThreads = int.MaxValue;
+            for (int i = 0; i < 20; i++)
+            {
+                ThreadPool.GetMaxThreads(out max, out ports);
+                ThreadPool.GetAvailableThreads(out available, out ports);
+                hostThreads = Math.Min(hostThreads, max - available);
+                Thread.Sleep(10);
+            }
             Form = new Main();
-            int hostThreads = max - available;
             ThreadPool.GetMaxThreads(out max, out ports);
             ThreadPool.SetMaxThreads(max + hostThreads, ports);
             Form.Show();
