@@ -89,8 +89,10 @@ namespace PrintViewer.Tests
 
                 session.Form.toolbar.Pause();
                 Assert.True(job.IsPaused());
+                Assert.Equal(Color.DarkOrange, session.Form.jobs.jobsList.Items[0].ForeColor);
                 session.Form.toolbar.Resume();
                 Assert.False(job.IsPaused());
+                Assert.Equal(session.Form.jobs.jobsList.ForeColor, session.Form.jobs.jobsList.Items[0].ForeColor);
                 session.Form.jobs.NoteEvent(new LabelEditEventArgs(0, "Annual Report"));
                 Assert.Equal("Annual Report", job.GetDocument());
 

@@ -180,6 +180,7 @@ namespace PrintViewer
                     item.ForeColor = JOB_ERROR_COLOR;
                     prefix = job.GetJobStatus();
                 }
+                else item.ForeColor = jobsList.ForeColor;
 
                 item.SubItems.Add(job.GetPosition().ToString());                
                 item.SubItems.Add(prefix);  
@@ -201,6 +202,7 @@ namespace PrintViewer
                     item.ForeColor = JOB_ERROR_COLOR;
                     prefix = "(" + job.GetJobStatus() + ") ";
                 }
+                else item.ForeColor = jobsList.ForeColor;
                 item.Text = "#" + job.GetPosition() + "  "+prefix +"\r"+document;
             }            
         }
