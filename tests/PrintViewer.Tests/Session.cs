@@ -17,6 +17,8 @@ namespace PrintViewer.Tests
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
         public Main Form;
+        private static bool firstSession = true;
+        private static int hostThreads = int.MaxValue;
 
         public Session()
         {
@@ -44,16 +46,17 @@ namespace PrintViewer.Tests
         public void Start()
         {
             // JobsWrapper caps the thread pool and takes it to be idle when all of it is free; the
-            // test host keeps some pool threads busy, the fewest seen over a moment, so the pool
-            // gets that many more
-            int max, available, ports, hostThreads = int.MaxValue;
-            for (int i = 0; i < 20; i++)
+            // test host keeps some pool threads busy, the fewest seen over a moment before the
+            // first session, so the pool gets that many more
+            int max, available, ports;
+            for (int i = 0; i < 20 && firstSession; i++)
             {
                 ThreadPool.GetMaxThreads(out max, out ports);
                 ThreadPool.GetAvailableThreads(out available, out ports);
                 hostThreads = Math.Min(hostThreads, max - available);
                 Thread.Sleep(10);
             }
+            firstSession = false;
             Form = new Main();
             ThreadPool.GetMaxThreads(out max, out ports);
             ThreadPool.SetMaxThreads(max + hostThreads, ports);
@@ -92,6 +95,7 @@ namespace PrintViewer.Tests
         {
             PrinterItem(name).Selected = true;
             Pump(() => !Form.jobs.Busy());
+            Application.DoEvents();
             return Form.printers.GetSelectedPrinter();
         }
 

@@ -25,9 +25,20 @@ namespace PrintViewer
             this.Clear();
         }
 
+        //------------------------------------------------------------------
+        // Worker threads show their progress here too; the change is made on
+        // the thread that owns the status bar, in the order the calls come.
+        //------------------------------------------------------------------
+        private void Change(MethodInvoker change)
+        {
+            ToolStrip strip = this.statusLabel.Owner;
+            if (strip != null && strip.InvokeRequired) strip.BeginInvoke(change);
+            else change();
+        }
+
         public void Show(string text)
         {
-            this.statusLabel.Text = text;
+            this.Change(delegate { this.statusLabel.Text = text; });
         }
 
         //------------------------------------------------------------------
@@ -35,11 +46,14 @@ namespace PrintViewer
         //------------------------------------------------------------------
         public void Show(int num, int total)
         {
-            this.progressBar.Minimum = 0;
-            this.progressBar.Maximum = total;
-            // A count past the total leaves the bar full rather than failing
-            this.progressBar.Value = Math.Min(num, total);
-            this.progressBar.Visible = true;
+            this.Change(delegate
+            {
+                this.progressBar.Minimum = 0;
+                this.progressBar.Maximum = total;
+                // A count past the total leaves the bar full rather than failing
+                this.progressBar.Value = Math.Min(num, total);
+                this.progressBar.Visible = true;
+            });
         }
 
         //------------------------------------------------------------------
@@ -72,14 +86,17 @@ namespace PrintViewer
 
         public void Clear()
         {
-            this.statusLabel.Text = "";
+            this.Show("");
             this.ClearProgressBar();
         }
 
         public void ClearProgressBar()
         {
-            this.progressBar.Value = 0;
-            this.progressBar.Visible = false;
+            this.Change(delegate
+            {
+                this.progressBar.Value = 0;
+                this.progressBar.Visible = false;
+            });
         }
 
         //-------------------------------------------------------
