@@ -58,7 +58,9 @@ namespace PrintViewer.Tests
                     Enumerable.Range(0, 5).Select(i => printer.GetJob(i).GetDocument()));
                 Assert.Equal(new[] { true, true, true, false, false }, Enumerable.Range(0, 5).Select(i => printer.GetJob(i).ImagesAvailable()));
                 Assert.Equal(3u, printer.GetJob(0).GetTotalPages());
-                Assert.True(File.Exists(PrintJob.FormatJobFile(1, printer.GetJob(0).GetDateTimeSubmitted()) + "T.emf"));
+                // Neither the thumbnail nor the page that it was made from is held open
+                foreach (string file in new[] { "T.emf", "_1.emf" })
+                    File.Open(PrintJob.FormatJobFile(1, printer.GetJob(0).GetDateTimeSubmitted()) + file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
             }
         }
 
@@ -101,12 +103,16 @@ namespace PrintViewer.Tests
                 Assert.Equal(4, printer.GetNumJobs());
                 Assert.Equal("Office Laser\r (4 jobs)", session.PrinterItem("Office Laser").Text);
 
-                // F5 reads the jobs again from the spooler
+                // F5 reads the jobs again from the spooler, where another program has deleted one
+                IntPtr h = Win32.OpenPrinter("Office Laser", Win32.PRINTER_ALL_ACCESS);
+                Win32.SetJob(h, printer.GetJob(3).GetJobId(), (uint)Win32.JOBCONTROL.JOB_CONTROL_DELETE);
+                Win32.ClosePrinter(h);
                 session.SelectJob(0);
                 session.Form.jobs.NoteEvent(new KeyEventArgs(Keys.F5));
                 Session.Pump(() => !session.Form.printers.Busy() && !session.Form.jobs.Busy());
-                Assert.Equal(new[] { "Annual Report", "Site Plan.dwg", "Meeting Notes.txt", "Team Photo.jpg" },
+                Assert.Equal(new[] { "Annual Report", "Site Plan.dwg", "Meeting Notes.txt" },
                     Enumerable.Range(0, printer.GetNumJobs()).Select(i => printer.GetJob(i).GetDocument()));
+                Assert.Equal(3, session.Form.jobs.jobsList.Items.Count);
                 Assert.False(printer.GetJob(0).IsPaused());
             }
         }

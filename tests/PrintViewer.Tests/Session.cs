@@ -58,6 +58,9 @@ namespace PrintViewer.Tests
             }
             firstSession = false;
             Form = new Main();
+            // Main lets other threads at its controls; a worker thread that changes one, instead of
+            // handing the change to the window's thread, then fails the session
+            System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
             ThreadPool.GetMaxThreads(out max, out ports);
             ThreadPool.SetMaxThreads(max + hostThreads, ports);
             Form.Show();

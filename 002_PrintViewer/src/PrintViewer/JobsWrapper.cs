@@ -63,10 +63,11 @@ namespace PrintViewer
             int maxWorkerThreads, maxPortThreads;
             ThreadPool.GetMaxThreads(out maxWorkerThreads, out maxPortThreads);
             // Caps the pool at the core count, at most 4, so thumbnail loading never runs more
-            // than four jobs at once; GetJobImages relies on this value to tell when the pool is
-            // idle.
+            // than four jobs at once. The pool refuses a cap below the core count, so the cap it
+            // keeps is read back; GetJobImages relies on this value to tell when the pool is idle.
             maxThreads = Math.Min(Environment.ProcessorCount, 4);
             ThreadPool.SetMaxThreads(maxThreads, maxPortThreads);
+            ThreadPool.GetMaxThreads(out maxThreads, out maxPortThreads);
         }
 
         public void Load()
@@ -343,8 +344,9 @@ namespace PrintViewer
                     ThreadPool.QueueUserWorkItem(new WaitCallback(GetJobImage), i);                
             
             // Waits until at least one job image has finished, so the following check does not
-            // pass before any queued item has taken a pool thread.
-            while(Interlocked.Read(ref jobCount)==0)
+            // pass before any queued item has taken a pool thread. Items that start after an abort
+            // return at once without counting, so an abort ends the wait too.
+            while(Interlocked.Read(ref jobCount)==0 && !abortWorkerThread)
                 Thread.Sleep(100);
 
             // The pool is idle again only when every worker thread is available; this works only
@@ -392,25 +394,30 @@ namespace PrintViewer
                 //Check for abort signal
                 if (abortWorkerThread)
                     return;
-                // From here the image lists are changed under the static mutex, so only one pool
-                // thread updates them at a time; finally releases it. The release is wrapped
-                // because an early return or a failure before this point reaches finally without
-                // owning the mutex.
+                // From here the changes to the image lists are handed to the list's thread under
+                // the static mutex, so only one pool thread hands them on at a time; finally
+                // releases it. The release is wrapped because an early return or a failure before
+                // this point reaches finally without owning the mutex.
                 mut.WaitOne();
                 if (image != null)
                 {
-                    // Puts the blank image in the slot first, then the bordered thumbnail.
-                    JobsLargeImageList.Images[jobId] = blankJobImage;
-                    JobsLargeImageList.Images[jobId] = AddBorder(image, Color.Black, 2);
-                    JobsSmallImageList.Images[jobId] = blankJobImage;
-                    JobsSmallImageList.Images[jobId] = AddBorder(GetSmallThumbnail(image), Color.Black, 2);
-                    JobsTinyImageList.Images[jobId] = hasJobSmallImage;
+                    Image large = AddBorder(image, Color.Black, 2);
+                    Image small = AddBorder(GetSmallThumbnail(image), Color.Black, 2);
+                    ChangeImages(job, jobId, delegate
+                    {
+                        // Puts the blank image in the slot first, then the bordered thumbnail.
+                        JobsLargeImageList.Images[jobId] = blankJobImage;
+                        JobsLargeImageList.Images[jobId] = large;
+                        JobsSmallImageList.Images[jobId] = blankJobImage;
+                        JobsSmallImageList.Images[jobId] = small;
+                        JobsTinyImageList.Images[jobId] = hasJobSmallImage;
+                    });
 
                     image.Dispose();
                     job.SetDisplayable();
                 }                
                 else
-                    JobsTinyImageList.Images[jobId] = noJobSmallImage;
+                    ChangeImages(job, jobId, delegate { JobsTinyImageList.Images[jobId] = noJobSmallImage; });
             }
             catch (Win32Exception e)
             {
@@ -424,23 +431,28 @@ namespace PrintViewer
             }
             finally
             {
-                //If no thumbnail has been set, it must have timed out
-                if (!job.ImagesAvailable())
+                bool imagesAvailable = job.ImagesAvailable();
+                ChangeImages(job, jobId, delegate
                 {
-                    JobsLargeImageList.Images[jobId] = noJobImage;
-                    JobsSmallImageList.Images[jobId] = AddBorder(GetSmallThumbnail(noJobImage), Color.Black, 2);
-                }
+                    //If no thumbnail has been set, it must have timed out
+                    if (!imagesAvailable)
+                    {
+                        JobsLargeImageList.Images[jobId] = noJobImage;
+                        JobsSmallImageList.Images[jobId] = AddBorder(GetSmallThumbnail(noJobImage), Color.Black, 2);
+                    }
+
+                    try { 
+                            jobsList.RedrawItems(num, num, false); 
+                        }
+                    catch 
+                        { 
+                        }
+                });
 
                 // Progress counter shared across pool threads; GetJobImages also reads it to know
                 // that work has started.
                 form.statusbar.Show(ref selectedPrinter, (int)Interlocked.Increment(ref jobCount));
 
-                try { 
-                        jobsList.RedrawItems(num, num, false); 
-                    }
-                catch 
-                    { 
-                    }
                 try { 
                         mut.ReleaseMutex(); 
                     }
@@ -448,6 +460,19 @@ namespace PrintViewer
                     { 
                     }
             }
+        }
+
+        /// <summary>
+        /// Makes a change to the image lists on the jobs list's own thread, once it gets there,
+        /// unless the list has been cleared or filled with other jobs by then.
+        /// </summary>
+        void ChangeImages(PrintJob job, int jobId, MethodInvoker change)
+        {
+            jobsList.BeginInvoke((MethodInvoker)delegate
+            {
+                if (selectedPrinter != null && selectedPrinter.GetJob(jobId) == job)
+                    change();
+            });
         }
 
         bool ThumbnailCallback()

@@ -866,7 +866,7 @@ namespace PrintViewer
 		{
 			// Required for Windows Form Designer support
 			InitializeComponent();
-			// Allow access to list view items from worker threads
+			// Allow worker threads to read list view items; they change controls on this thread
 			Control.CheckForIllegalCrossThreadCalls = false;
 			// Push references to the controls
 			toolbar = new ToolbarWrapper(this, ref toolStrip, ref jobLargeIconsToolStripMenuItem, ref jobSmallIconsToolStripMenuItem, ref jobListToolStripMenuItem, ref jobDetailsToolStripMenuItem, ref printerLargeIconsToolStripMenuItem, ref printerSmallIconsToolStripMenuItem, ref toolStripJobsSortItem, ref toolStripJobsSortOrder, ref toolStripPrinterSortItem, ref toolStripPrinterSortOrder, ref printerPopupMenu, ref jobPopupMenu);

@@ -306,16 +306,16 @@ namespace PrintViewer {
 		}
 
 		/// <summary>
-		/// Get an image from a file. The caller must close the stream too.
+		/// Get an image from a file, which is not held open.
 		/// </summary>
 		/// <param name="file"></param>
 		/// <returns></returns>
 		private Image ImageFromFile(string file) {
-			FileStream fs;
+			MemoryStream fs;
 			Image image = null;
-			// The stream is left open because Image.FromStream needs it for the life of the image.
-			// Disposing the image alone can leave the file locked.
-			fs = new FileStream(file, FileMode.Open, FileAccess.Read);
+			// Image.FromStream needs its stream for the life of the image, so the file is read into
+			// memory and closed at once.
+			fs = new MemoryStream(File.ReadAllBytes(file));
 			if(fs == null) return null;
 			image = Image.FromStream(fs);
 			return image;

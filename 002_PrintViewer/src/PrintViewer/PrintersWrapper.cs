@@ -55,14 +55,16 @@ namespace PrintViewer
             PrinterSmallImageList.ImageSize = new Size(printerIconSmallWidth,printerIconSmallHeight);
             PrinterSmallImageList.TransparentColor = Color.White;
 
-            // Add a printer icon
+            // Add a printer icon; each stream is read from its start again for the second list
             System.IO.Stream printer = GetType().Assembly.GetManifestResourceStream(AssemblyName+".Resources.printer.png");
             PrinterLargeImageList.Images.Add(Image.FromStream(printer));
+            printer.Position = 0;
             PrinterSmallImageList.Images.Add(Image.FromStream(printer));
 
             // Add a paused printer icon
             System.IO.Stream printerpaused = GetType().Assembly.GetManifestResourceStream(AssemblyName+".Resources.printerpaused.png");
             PrinterLargeImageList.Images.Add(Image.FromStream(printerpaused));
+            printerpaused.Position = 0;
             PrinterSmallImageList.Images.Add(Image.FromStream(printerpaused));
 
             // Associate the class/form image list with the PrinterView (the image view of the printers)
@@ -91,22 +93,26 @@ namespace PrintViewer
             printers = new Printers(new Printers.PrinterFoundCallbackType(PrinterFound));
         }
 
-        // A printer was found
+        // A printer was found, on the worker thread: the list and the form are changed on their
+        // own thread
         private void PrinterFound (ref Printer printer,int num,int total) {
             Logging.Put("Found printer: "+printer.GetName());
+            Printer found = printer;
 
-            // Create the item and set the Tag for the position in our list
-            // No additional fields needed at this level or we'll lose track
-            // the immutable connection between a list item and printer
-            ListViewItem item = new ListViewItem();
-            // Tag is the item's position at insertion, which is the printer's index in Printers.
-            // It stays fixed when the list is re-sorted, unlike Item.Index, so lookups into
-            // Printers use Tag.
-            item.Tag = printersList.Items.Count;
-            printersList.Items.Add(item);
-            
-            // Set the printer attributes and add it to the list
-            SetPrinterLabel(ref item,ref printer);
+            printersList.Invoke((MethodInvoker)delegate {
+                // Create the item and set the Tag for the position in our list
+                // No additional fields needed at this level or we'll lose track
+                // the immutable connection between a list item and printer
+                ListViewItem item = new ListViewItem();
+                // Tag is the item's position at insertion, which is the printer's index in Printers.
+                // It stays fixed when the list is re-sorted, unlike Item.Index, so lookups into
+                // Printers use Tag.
+                item.Tag = printersList.Items.Count;
+                printersList.Items.Add(item);
+
+                // Set the printer attributes and add it to the list
+                SetPrinterLabel(ref item,ref found);
+            });
 
             // Update status
             form.statusbar.Show(num,total);
@@ -116,10 +122,12 @@ namespace PrintViewer
                 // Waits one second so the final "num of total" status stays readable before it is
                 // cleared.
                 Thread.Sleep(1000);
-                printersList.Enabled = true;
-                form.statusbar.Clear();
-                form.UseWaitCursor = false;
-                form.Cursor = Cursors.Default;
+                printersList.Invoke((MethodInvoker)delegate {
+                    printersList.Enabled = true;
+                    form.statusbar.Clear();
+                    form.UseWaitCursor = false;
+                    form.Cursor = Cursors.Default;
+                });
             }
         }
 
@@ -485,13 +493,16 @@ namespace PrintViewer
             }
         }
 
-        // Worker thread to refresh one printer and its job list
+        // Worker thread to refresh one printer and its job list; the lists and the form are
+        // changed on their own thread, and only the spooler is read here
         private void RefreshThread () {
-            // Setup cursors
-            form.Cursor = Cursors.WaitCursor;
+            printersList.Invoke((MethodInvoker)delegate {
+                // Setup cursors
+                form.Cursor = Cursors.WaitCursor;
 
-            // Clear thumbnails
-            form.jobs.Clear();
+                // Clear thumbnails
+                form.jobs.Clear();
+            });
 
             // Get the selected printer
             Printer printer = printers.Get(currentPrinterSelected);
@@ -499,26 +510,28 @@ namespace PrintViewer
                 // Get the item for the refresh - we need this because
                 // Fetch will reorder the printer class queue and reset the
                 // currentPrinterSelected - which is just plain wrong!
-                ListViewItem Item = printersList.SelectedItems[0];
+                ListViewItem Item = (ListViewItem)printersList.Invoke((Func<ListViewItem>)delegate { return printersList.SelectedItems[0]; });
 
                 // Update the job list
                 printer.Fetch();
-    
-                // Reset the cursor
-                form.Cursor = Cursors.Default;
-               
-                // We fetched a new list of jobs so make sure the item selected gets refreshed
-                currentPrinterSelected = NO_PRINTER_SELECTED;
-                NoteEvent();
-    
-                // Update the item icon
-                SetPrinterLabel(ref Item,ref printer);
+
+                printersList.Invoke((MethodInvoker)delegate {
+                    // Reset the cursor
+                    form.Cursor = Cursors.Default;
+
+                    // We fetched a new list of jobs so make sure the item selected gets refreshed
+                    currentPrinterSelected = NO_PRINTER_SELECTED;
+                    NoteEvent();
+
+                    // Update the item icon
+                    SetPrinterLabel(ref Item,ref printer);
+                });
             } catch ( Exception exp ) {
                 Logging.Put("WrapperPrinter->RefreshThread:"+printer.GetName(),exp);
             }
 
             // Reset the cursor
-            form.Cursor = Cursors.Default;
+            printersList.Invoke((MethodInvoker)delegate { form.Cursor = Cursors.Default; });
         }
 
         // Requeue a job
