@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -127,6 +128,7 @@ namespace PrintViewer.Tests
                 session.SelectJob(0);
 
                 string seen = "";
+                string saved = Path.Combine(session.Folder, "page.emf");
                 Session.OnDialog(() => session.Form.jobs.NoteDoubleClick(), dialog =>
                 {
                     Label page = Session.Find<Label>(dialog, "pageLabel");
@@ -135,11 +137,24 @@ namespace PrintViewer.Tests
                     Session.Find<Button>(dialog, "nextButton").PerformClick();
                     Session.Find<Button>(dialog, "rotateButton").PerformClick();
                     seen += page.Text + (picture.Image.Width < picture.Image.Height ? " upright" : " turned");
+                    // Saved in full size, as an EMF, through the file dialog's type and name boxes
+                    Session.OnDialog(() => Session.Find<Button>(dialog, "saveButton").PerformClick(), sizes =>
+                        Session.OnDialog(() => Session.Find<Button>(sizes, "saveButton").PerformClick(), files =>
+                        {
+                            files.Controls.OfType<ComboBox>().First(box => box.Text == "Bitmap Image").SelectedIndex = 1;
+                            files.Controls.OfType<ComboBox>().First(box => box.Text == "Quarterly Report.docx").Text = saved;
+                            files.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
+                        }));
                     dialog.Size = new Size(500, 450);
                     dialog.Close();
                 });
 
                 Assert.Equal("Page 1 of 3 upright, Page 2 of 3 turned", seen);
+                using (Image page = Image.FromFile(saved))
+                {
+                    Assert.Equal(ImageFormat.Emf, page.RawFormat);
+                    Assert.True(page.Width > page.Height);
+                }
                 Size size = Size.Empty;
                 bool maximized = true;
                 Assert.True(Settings.GetDisplaySize(ref size, ref maximized));

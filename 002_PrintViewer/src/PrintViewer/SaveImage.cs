@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace PrintViewer
@@ -191,23 +193,24 @@ namespace PrintViewer
                     else if ( saveFullSize.Checked ) saveImage = printJob.GetImage(currentPage);
                     else saveImage = printJob.GetThumbnail();
 
-                    // Create and configure a graphics context forthe resulting image
-                    Image newImage = new Bitmap(saveImage.Width,saveImage.Height);
-                    Graphics converter = Graphics.FromImage(newImage);
-                    converter.Clear(Color.White);
+                    // Create and configure a graphics context forthe resulting image; both are
+                    // disposed whether or not the save succeeds
+                    using ( Image newImage = new Bitmap(saveImage.Width,saveImage.Height) )
+                    using ( Graphics converter = Graphics.FromImage(newImage) ) {
+                        converter.Clear(Color.White);
 
-                    // Save the image as presented in the viewer with the
-                    // correct transformation (ish)
-                    converter.DrawImage(saveImage,0,0,saveImage.Width,saveImage.Height);
-                    
-                    // Rotate the image if not saving the displayed image
-                    if ( !saveReducedSize.Checked ) newImage.RotateFlip(currentRotation);
+                        // Save the image as presented in the viewer with the
+                        // correct transformation (ish)
+                        converter.DrawImage(saveImage,0,0,saveImage.Width,saveImage.Height);
 
-                    // Save the final image to the filename provided with the reqeusted format
-                    newImage.Save(saveImageDialog.FileName,saveImageFormat);
+                        // Rotate the image if not saving the displayed image
+                        if ( !saveReducedSize.Checked ) newImage.RotateFlip(currentRotation);
 
-                    converter.Dispose();
-                    newImage.Dispose();
+                        // Save the final image to the filename provided with the reqeusted format;
+                        // GDI+ has no EMF encoder, so an EMF is written here
+                        if ( saveImageFormat.Equals(ImageFormat.Emf) ) SaveEmf((Bitmap)newImage,saveImageDialog.FileName);
+                        else newImage.Save(saveImageDialog.FileName,saveImageFormat);
+                    }
                 } catch ( Exception exp ) {
                    // Any load, draw or write failure is logged and reported. The dialog then
                    // closes as usual.
@@ -218,6 +221,36 @@ namespace PrintViewer
             }
 
             Close();
+        }
+
+        // Writes the image as an EMF of one record that copies its pixels, as a bottom-up 32-bit
+        // DIB, over the whole frame at 96 dpi
+        private static void SaveEmf (Bitmap image,string file) {
+            int width = image.Width, height = image.Height, bits = width*height*4;
+            BitmapData data = image.LockBits(new Rectangle(0,0,width,height),ImageLockMode.ReadOnly,PixelFormat.Format32bppRgb);
+            byte[] row = new byte[width*4];
+            try {
+                using ( BinaryWriter emf = new BinaryWriter(File.Create(file)) ) {
+                    // EMR_HEADER: bounds in pixels and frame in hundredths of a millimetre, " EMF",
+                    // version, file size, 3 records, 1 handle, no description or palette, and a
+                    // reference device of 9600 pixels to 2540 mm
+                    foreach ( int value in new int[] { 1,108, 0,0,width-1,height-1, 0,0,width*2540/96-1,height*2540/96-1,
+                            0x464D4520,0x10000,108+120+bits+20,3,1, 0,0,0, 9600,9600,2540,2540, 0,0,0, 2540000,2540000 } )
+                        emf.Write(value);
+                    // EMR_STRETCHDIBITS with SRCCOPY, then its BITMAPINFOHEADER and rows
+                    foreach ( int value in new int[] { 81,120+bits, 0,0,width-1,height-1, 0,0,0,0,width,height, 80,40,120,bits,
+                            0,0x00CC0020,width,height, 40,width,height,0x200001,0,bits,0,0,0,0 } )
+                        emf.Write(value);
+                    for ( int y = height-1; y >= 0; y-- ) {
+                        Marshal.Copy(data.Scan0+y*data.Stride,row,0,row.Length);
+                        emf.Write(row);
+                    }
+                    // EMR_EOF
+                    foreach ( int value in new int[] { 14,20,0,16,20 } ) emf.Write(value);
+                }
+            } finally {
+                image.UnlockBits(data);
+            }
         }
     }
 }
