@@ -16,7 +16,7 @@ namespace System.Printing
         Printing = 16
     }
 
-    public class PrintServer
+    public class PrintServer : IDisposable
     {
         public PrintQueue GetPrintQueue(string printerName)
         {
@@ -24,13 +24,17 @@ namespace System.Printing
                 throw new InvalidOperationException("No print queue named " + printerName);
             return new PrintQueue(printerName);
         }
+
+        public void Dispose()
+        {
+        }
     }
 
     public class LocalPrintServer : PrintServer
     {
     }
 
-    public class PrintQueue
+    public class PrintQueue : IDisposable
     {
         private string name;
 
@@ -55,6 +59,10 @@ namespace System.Printing
             List<PrintSystemJobInfo> infos = new List<PrintSystemJobInfo>();
             for (int i = 0; i < jobs.Count; i++) infos.Add(new PrintSystemJobInfo(jobs[i], i + 1));
             return infos;
+        }
+
+        public void Dispose()
+        {
         }
     }
 

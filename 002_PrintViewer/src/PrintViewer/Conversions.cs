@@ -58,7 +58,7 @@ namespace PrintViewer {
 				// Only the first 14 characters, yyyyMMddHHmmss, are parsed. The fraction and UTC
 				// offset are dropped, so the time is taken as given without any zone conversion.
 				DT = DateTime.ParseExact(ToString(obj).Substring(0, 14), "yyyyMMddHHmmss",
-					System.Globalization.CultureInfo.CurrentCulture);
+					System.Globalization.CultureInfo.InvariantCulture);
 			}
 			return DT;
 		}

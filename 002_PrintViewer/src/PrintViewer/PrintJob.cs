@@ -54,10 +54,13 @@ namespace PrintViewer {
 			IntPtr hPrinter;
 			try {
 				hPrinter = Win32.OpenPrinter(printer.GetName());
-				// The DEVMODE is read into job.devMode by reference. The paper, orientation,
-				// copies, colour, quality and media fields below all come from it.
-				Win32.GetJob(hPrinter, (uint)JobInfo.JobIdentifier, ref j, ref job.devMode);
-				Win32.ClosePrinter(hPrinter);
+				try {
+					// The DEVMODE is read into job.devMode by reference. The paper, orientation,
+					// copies, colour, quality and media fields below all come from it.
+					Win32.GetJob(hPrinter, (uint)JobInfo.JobIdentifier, ref j, ref job.devMode);
+				} finally {
+					Win32.ClosePrinter(hPrinter);
+				}
 				job.dataType = j.pDatatype;
 				job.shortDocument = j.pDocument;
 				job.jobId = j.JobId;
@@ -479,17 +482,20 @@ namespace PrintViewer {
 			try {
 				// The job is looked up again by id through System.Printing. If the job is gone,
 				// the exception is logged and the old values are kept.
-				PrintServer ps = new LocalPrintServer();
-				PrintQueue q = ps.GetPrintQueue(printer.GetName());
-				p = q.GetJob((int)job.jobId);
-				j = new Win32.JOB_INFO_2();
-				IntPtr h = Win32.OpenPrinter(printer.GetName());
-				Win32.GetJob(h, (uint)p.JobIdentifier, ref j, ref job.devMode);
-				Win32.ClosePrinter(h);
-				job.shortDocument = j.pDocument;
-				job.jobStatus = p.JobStatus.ToString();
-				job.statusMask = j.Status;
-				p.Dispose();
+				using (PrintServer ps = new LocalPrintServer())
+				using (PrintQueue q = ps.GetPrintQueue(printer.GetName()))
+				using (p = q.GetJob((int)job.jobId)) {
+					j = new Win32.JOB_INFO_2();
+					IntPtr h = Win32.OpenPrinter(printer.GetName());
+					try {
+						Win32.GetJob(h, (uint)p.JobIdentifier, ref j, ref job.devMode);
+					} finally {
+						Win32.ClosePrinter(h);
+					}
+					job.shortDocument = j.pDocument;
+					job.jobStatus = p.JobStatus.ToString();
+					job.statusMask = j.Status;
+				}
 			} catch (Win32Exception ex) {
 				string method = "PrintJob->RequeryPrinter: '" + printer.ToString() + "', '" + job.jobId.ToString() + "'";
 				Logging.Put(method, ex);
@@ -505,8 +511,11 @@ namespace PrintViewer {
 				// Pause, Resume, Cancel, Rename and ChangePosition need full access to the printer
 				// for SetJob. A failure is logged, not thrown.
 				h = Win32.OpenPrinter(printer.GetName(), Win32.PRINTER_ALL_ACCESS);
-				Win32.SetJob(h, job.jobId, (uint)Win32.JOBCONTROL.JOB_CONTROL_PAUSE);
-				Win32.ClosePrinter(h);
+				try {
+					Win32.SetJob(h, job.jobId, (uint)Win32.JOBCONTROL.JOB_CONTROL_PAUSE);
+				} finally {
+					Win32.ClosePrinter(h);
+				}
 				RequeryPrinter();
 			} catch (Win32Exception ex) {
 				string method = "PrintJob->Pause: '" + printer + "', '" + job.jobId.ToString() + "'";
@@ -521,8 +530,11 @@ namespace PrintViewer {
 			IntPtr h;
 			try {
 				h = Win32.OpenPrinter(printer.GetName(), Win32.PRINTER_ALL_ACCESS);
-				Win32.SetJob(h, job.jobId, (uint)Win32.JOBCONTROL.JOB_CONTROL_RESUME);
-				Win32.ClosePrinter(h);
+				try {
+					Win32.SetJob(h, job.jobId, (uint)Win32.JOBCONTROL.JOB_CONTROL_RESUME);
+				} finally {
+					Win32.ClosePrinter(h);
+				}
 				RequeryPrinter();
 			} catch (Win32Exception ex) {
 				string method = "PrintJob->Resume: '" + printer + "', '" + job.jobId.ToString() + "'";
@@ -537,8 +549,11 @@ namespace PrintViewer {
 			IntPtr h;
 			try {
 				h = Win32.OpenPrinter(printer.GetName(), Win32.PRINTER_ALL_ACCESS);
-				Win32.SetJob(h, job.jobId, (uint)Win32.JOBCONTROL.JOB_CONTROL_DELETE);
-				Win32.ClosePrinter(h);
+				try {
+					Win32.SetJob(h, job.jobId, (uint)Win32.JOBCONTROL.JOB_CONTROL_DELETE);
+				} finally {
+					Win32.ClosePrinter(h);
+				}
 				// After a delete the requery usually fails because the job no longer exists. That
 				// failure is only logged.
 				RequeryPrinter();
@@ -556,11 +571,14 @@ namespace PrintViewer {
 			Win32.JOB_INFO_1 j;
 			try {
 				h = Win32.OpenPrinter(printer.GetName(), Win32.PRINTER_ALL_ACCESS);
-				j = new Win32.JOB_INFO_1();
-				Win32.GetJob(h, job.jobId, ref j);
-				j.pDocument = newName;
-				Win32.SetJob(h, job.jobId, ref j);
-				Win32.ClosePrinter(h);
+				try {
+					j = new Win32.JOB_INFO_1();
+					Win32.GetJob(h, job.jobId, ref j);
+					j.pDocument = newName;
+					Win32.SetJob(h, job.jobId, ref j);
+				} finally {
+					Win32.ClosePrinter(h);
+				}
 				RequeryPrinter();
 			} catch (Win32Exception ex) {
 				string method = "PrintJob->Rename: '" + printer + "', '" + job.jobId.ToString() + "'";
@@ -581,14 +599,17 @@ namespace PrintViewer {
 			Win32.JOB_INFO_1 j;
 			try {
 				h = Win32.OpenPrinter(printer.GetName(), Win32.PRINTER_ALL_ACCESS);
-				j = new Win32.JOB_INFO_1();
-				Win32.GetJob(h, job.jobId, ref j);
-				if ((int)j.Position != newPosition) {
-					j.Position = (uint)newPosition;
-					Win32.SetJob(h, job.jobId, ref j);
-					moved = true;
+				try {
+					j = new Win32.JOB_INFO_1();
+					Win32.GetJob(h, job.jobId, ref j);
+					if ((int)j.Position != newPosition) {
+						j.Position = (uint)newPosition;
+						Win32.SetJob(h, job.jobId, ref j);
+						moved = true;
+					}
+				} finally {
+					Win32.ClosePrinter(h);
 				}
-				Win32.ClosePrinter(h);
 			} catch (Win32Exception ex) {
 				string method = "PrintJob->ChangePosition: '" + printer + "', '" + job.jobId.ToString() + "'";
 				Logging.Put(method, ex);
@@ -629,9 +650,8 @@ namespace PrintViewer {
 						WMITags.Get(ref timeSubmitted, ref port, "TimeSubmitted");
 						match = FormatJobFile(jobId, timeSubmitted).ToLower();
 						for (n = 0; n < fileNames.Length; n++) {
-							if (fileNames[n] != null) {
-								// Substring throws when a file name is shorter than the match.
-								// That ends this job's loop, and the error is logged.
+							// A file name shorter than the match is not one of this job's files
+							if (fileNames[n] != null && fileNames[n].Length >= match.Length) {
 								file = fileNames[n].Substring(0, match.Length).ToLower();
 								if (file == match) fileNames[n] = null;
 							}

@@ -336,8 +336,8 @@ namespace PrintViewer
 
             // Get the format that is available
             if ( form.toolbar.GetActive() == ToolbarWrapper.Active.printerActive ) {
-                // Return if we dragging over to the same printer
-                if ( Item.Index == currentPrinterSelected ) {
+                // Return if we dragging over to the same printer, which Tag identifies
+                if ( (int)Item.Tag == currentPrinterSelected ) {
                     e.Effect = DragDropEffects.None;
                     return;
                 }
@@ -362,7 +362,7 @@ namespace PrintViewer
 
             // Don't do it if this isn't allowed
             if ( form.toolbar.GetActive() == ToolbarWrapper.Active.printerActive &&
-                 Item.Index == currentPrinterSelected ) return;
+                 (int)Item.Tag == currentPrinterSelected ) return;
 
             // Determine the printers involved
             Printer fromPrinter = printers.Get(currentPrinterSelected);
@@ -536,8 +536,7 @@ namespace PrintViewer
 
         // Requeue a job
         public bool RequeueJob (ref Printer fromPrinter,ref Printer toPrinter,int toPrinterIndex,ref PrintJob[] jobs,int numCopies,bool paused) {
-            // Status reflects the outcome of the last job attempted. A thrown exception sets it
-            // false.
+            // Status turns false when any job fails, by its result or by a thrown exception.
             bool Status = true;
 
             // Copy one or more job to the destination printer
@@ -546,7 +545,7 @@ namespace PrintViewer
                 form.statusbar.Show(i,jobs.Length);
                 try {
                     // Null entries in the array are skipped silently.
-                    if ( jobs[i] != null ) Status = this.printers.RequeueJob(ref fromPrinter,ref toPrinter,ref jobs[i],numCopies,paused);
+                    if ( jobs[i] != null ) Status &= this.printers.RequeueJob(ref fromPrinter,ref toPrinter,ref jobs[i],numCopies,paused);
                 } catch ( Exception exp ) {
                     Logging.Put("WrapperPrinter->RequeueJob:"+fromPrinter.GetName()+" to "+toPrinter.GetName(),exp);
                     Status = false;
