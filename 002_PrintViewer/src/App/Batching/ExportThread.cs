@@ -140,8 +140,9 @@ namespace App.Batching
 				if (m_Cancel)
 					break;
 
-				// The same report is printed once per pass, progs times in all.
-				MSG_OK = m_PrintForms.PrintRpt(m_Report);
+				// The same report is printed once per pass, progs times in all; one failed pass
+				// fails the job.
+				MSG_OK &= m_PrintForms.PrintRpt(m_Report);
 				isThreadRunning(i);
 
 			}

@@ -441,6 +441,7 @@ namespace App.Printing
             this.Cursor = Cursors.WaitCursor;
             UrlHelper frmLinks = new UrlHelper();
             frmLinks.ShowDialog();
+            frmLinks.Dispose();
             this.Cursor = Cursors.Default;
         }
 
@@ -453,6 +454,7 @@ namespace App.Printing
             this.Cursor = Cursors.WaitCursor;
             UpdateCheckForm frmUpdate = new UpdateCheckForm();
             frmUpdate.ShowDialog();
+            frmUpdate.Dispose();
             this.Cursor = Cursors.Default;
         }
 

@@ -68,10 +68,15 @@ namespace App.Printing
             {
                 IntPtr printer_handle = NativeMethods.OpenPrinter(this.printer.GetPrinterName());
                 // The job record and its ticket are both filled from one GetJob call. If it
-                // throws, the log message uses a job id that is still zero, and the handle is not
-                // closed.
-                NativeMethods.GetJob(printer_handle, (uint)job_info.JobIdentifier, ref this.job_info, ref this.job_ticket);
-                NativeMethods.ClosePrinter(printer_handle);
+                // throws, the log message uses a job id that is still zero.
+                try
+                {
+                    NativeMethods.GetJob(printer_handle, (uint)job_info.JobIdentifier, ref this.job_info, ref this.job_ticket);
+                }
+                finally
+                {
+                    NativeMethods.ClosePrinter(printer_handle);
+                }
             }
             catch (Win32Exception e)
             {
@@ -398,17 +403,17 @@ namespace App.Printing
                 int thumbnail_width;
                 int thumbnail_height;
 
-                // The longer side is fitted to the requested box and the shorter side is scaled to
-                // keep the aspect ratio. For example, a 1000x1414 page in a 200x200 box gives
-                // about 141x200.
+                // The longer side is fitted to the requested box and the shorter side is scaled
+                // from it to keep the aspect ratio. For example, a 1000x1414 page in a 200x200 box
+                // gives about 141x200.
                 if (image.Height > image.Width)
                 {
-                    thumbnail_width = (int)(((float)image.Width / (float)image.Height) * width);
+                    thumbnail_width = (int)(((float)image.Width / (float)image.Height) * height);
                     thumbnail_height = height;
                 }
                 else
                 {
-                    thumbnail_height = (int)(((float)image.Height / (float)image.Width) * height);
+                    thumbnail_height = (int)(((float)image.Height / (float)image.Width) * width);
                     thumbnail_width = width;
                 }
 
@@ -507,7 +512,12 @@ namespace App.Printing
             {
                 // Only PrintJobException is caught here; any other exception from the print server
                 // goes back to the caller.
-                this.job_status = new JobStatusHolder(new LocalPrintServer().GetPrintQueue(this.printer.GetPrinterName()).GetJob((int)GetJobId()));
+                using (LocalPrintServer server = new LocalPrintServer())
+                using (PrintQueue queue = server.GetPrintQueue(this.printer.GetPrinterName()))
+                using (PrintSystemJobInfo info = queue.GetJob((int)GetJobId()))
+                {
+                    this.job_status = new JobStatusHolder(info);
+                }
             }
             catch (PrintJobException e)
             {
@@ -540,9 +550,14 @@ namespace App.Printing
                 // Changing a job needs full access to the printer; the read-only open used
                 // elsewhere is not enough.
                 IntPtr printer_handle = NativeMethods.OpenPrinter(this.printer.GetPrinterName(), PrinterAllAccess);
-                NativeMethods.SetJob(printer_handle, GetJobId(), JobControlPause);
-
-                NativeMethods.ClosePrinter(printer_handle);
+                try
+                {
+                    NativeMethods.SetJob(printer_handle, GetJobId(), JobControlPause);
+                }
+                finally
+                {
+                    NativeMethods.ClosePrinter(printer_handle);
+                }
 
                 UpdatePrintJobInformation();
             }
@@ -561,9 +576,14 @@ namespace App.Printing
             try
             {
                 IntPtr printer_handle = NativeMethods.OpenPrinter(this.printer.GetPrinterName(), PrinterAllAccess);
-                NativeMethods.SetJob(printer_handle, GetJobId(), JobControlResume);
-
-                NativeMethods.ClosePrinter(printer_handle);
+                try
+                {
+                    NativeMethods.SetJob(printer_handle, GetJobId(), JobControlResume);
+                }
+                finally
+                {
+                    NativeMethods.ClosePrinter(printer_handle);
+                }
 
                 UpdatePrintJobInformation();
             }
@@ -583,9 +603,14 @@ namespace App.Printing
             {
                 IntPtr printer_handle = NativeMethods.OpenPrinter(this.printer.GetPrinterName(), PrinterAllAccess);
                 // A cancelled job is not refreshed afterwards, because it leaves the queue.
-                NativeMethods.SetJob(printer_handle, GetJobId(), JobControlDelete);
-
-                NativeMethods.ClosePrinter(printer_handle);
+                try
+                {
+                    NativeMethods.SetJob(printer_handle, GetJobId(), JobControlDelete);
+                }
+                finally
+                {
+                    NativeMethods.ClosePrinter(printer_handle);
+                }
             }
             catch (Win32Exception e)
             {
@@ -602,9 +627,14 @@ namespace App.Printing
             try
             {
                 IntPtr printer_handle = NativeMethods.OpenPrinter(this.printer.GetPrinterName(), PrinterAllAccess);
-                NativeMethods.SetJob(printer_handle, GetJobId(), JobControlRestart);
-
-                NativeMethods.ClosePrinter(printer_handle);
+                try
+                {
+                    NativeMethods.SetJob(printer_handle, GetJobId(), JobControlRestart);
+                }
+                finally
+                {
+                    NativeMethods.ClosePrinter(printer_handle);
+                }
 
                 UpdatePrintJobInformation();
             }
@@ -626,13 +656,18 @@ namespace App.Printing
 
                 // The current job record is read first and written back with only the name
                 // changed, so all other job settings stay as they are.
-                NativeMethods.NativeJobProperties job_info_3 = default(NativeMethods.NativeJobProperties);
-                NativeMethods.GetJob(printer_handle, GetJobId(), ref job_info_3);
+                try
+                {
+                    NativeMethods.NativeJobProperties job_info_3 = default(NativeMethods.NativeJobProperties);
+                    NativeMethods.GetJob(printer_handle, GetJobId(), ref job_info_3);
 
-                job_info_3.Name = name;
-                NativeMethods.SetJob(printer_handle, GetJobId(), ref job_info_3);
-
-                NativeMethods.ClosePrinter(printer_handle);
+                    job_info_3.Name = name;
+                    NativeMethods.SetJob(printer_handle, GetJobId(), ref job_info_3);
+                }
+                finally
+                {
+                    NativeMethods.ClosePrinter(printer_handle);
+                }
                 UpdatePrintJobInformation();
             }
             catch (Win32Exception e)
@@ -653,19 +688,24 @@ namespace App.Printing
             {
                 printer_handle = NativeMethods.OpenPrinter(this.printer.GetPrinterName(), PrinterAllAccess);
 
-                NativeMethods.NativeJobProperties job_info_2 = default(NativeMethods.NativeJobProperties);
-                NativeMethods.GetJob(printer_handle, GetJobId(), ref job_info_2);
-
-                // SetJob is called only when the priority really changes, and the return value
-                // tells the caller whether a change was written.
-                if ((int)job_info_2.Priority != priority)
+                try
                 {
-                    job_info_2.Priority = (uint)priority;
-                    NativeMethods.SetJob(printer_handle, GetJobId(), ref job_info_2);
-                    result = true;
-                }
+                    NativeMethods.NativeJobProperties job_info_2 = default(NativeMethods.NativeJobProperties);
+                    NativeMethods.GetJob(printer_handle, GetJobId(), ref job_info_2);
 
-                NativeMethods.ClosePrinter(printer_handle);
+                    // SetJob is called only when the priority really changes, and the return value
+                    // tells the caller whether a change was written.
+                    if ((int)job_info_2.Priority != priority)
+                    {
+                        job_info_2.Priority = (uint)priority;
+                        NativeMethods.SetJob(printer_handle, GetJobId(), ref job_info_2);
+                        result = true;
+                    }
+                }
+                finally
+                {
+                    NativeMethods.ClosePrinter(printer_handle);
+                }
             }
             catch (Win32Exception e)
             {

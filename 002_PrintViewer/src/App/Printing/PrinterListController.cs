@@ -438,6 +438,8 @@ namespace App.Printing
                                     {
                                         // The job now lives in the target printer.
                                         pdl.RemoveJob( ji );
+                                        // The next job has moved down into this index.
+                                        ji--;
                                         ListUpdateCallback dd = UpdatePrinterItem;
                                         // The source is refreshed with an empty page list, which
                                         // clears the job grid if it is the selected printer. The
@@ -1291,10 +1293,9 @@ namespace App.Printing
                     // Null entries in the job array are skipped without changing the result.
                     if ( null != jobs[i] )
                     {
-                        // allSuccess is overwritten on each job, so an earlier failure caught by
-                        // an exception stays recorded only if no later job succeeds. A transfer
-                        // that returns pages counts as success.
-                        allSuccess = target.TransferJob( ref source, ref jobs[i], ts, copy, AppStrings.TransferJobTag() ).Count > 0;
+                        // Any failed job, by its result or by an exception, leaves allSuccess
+                        // false. A transfer that returns pages counts as success.
+                        allSuccess &= target.TransferJob( ref source, ref jobs[i], ts, copy, AppStrings.TransferJobTag() ).Count > 0;
                     }
                 }
                 catch ( Exception e )
