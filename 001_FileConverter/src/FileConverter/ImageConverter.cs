@@ -77,7 +77,8 @@ namespace FileConverter
     {
       try
       {
-        XpsDocument document = new XpsDocument(inputPath, FileAccess.Read); FixedDocumentSequence sequence = document.GetFixedDocumentSequence(); for (int pageIndex = 0; pageIndex < sequence.DocumentPaginator.PageCount; pageIndex++)
+        // The document and each page's file are closed by their using blocks, also on a failure
+        using (XpsDocument document = new XpsDocument(inputPath, FileAccess.Read)) { FixedDocumentSequence sequence = document.GetFixedDocumentSequence(); for (int pageIndex = 0; pageIndex < sequence.DocumentPaginator.PageCount; pageIndex++)
         {
           DocumentPage page = sequence.DocumentPaginator.GetPage(pageIndex);
           // The page size is truncated to whole pixels at 96 dpi, so a page 816.7 wide renders 816
@@ -90,14 +91,17 @@ namespace FileConverter
           encoder.Frames.Add(BitmapFrame.Create(bitmap as BitmapSource));
           // Each page is saved as the output path, then the separator, then the page number from
           // 1, then the extension.
-          FileStream stream = new FileStream(outputPath + StringTable.PageSeparator() + (pageIndex + 1).ToString() + StringTable.PageExtension(),
-          FileMode.Create, FileAccess.Write);
-          encoder.Save(stream);
-          stream.Close();
+          using (FileStream stream = new FileStream(outputPath + StringTable.PageSeparator() + (pageIndex + 1).ToString() + StringTable.PageExtension(),
+          FileMode.Create, FileAccess.Write))
+          {
+            encoder.Save(stream);
+            stream.Close();
+          }
         }
-        document.Close();
+        document.Close(); }
       }
-      catch { }
+      // A failure is told by the exit code
+      catch { Environment.ExitCode = 1; }
     }
 
     static void ConvertImage(string inputPath, string outputPath, string format)
@@ -139,21 +143,25 @@ namespace FileConverter
       }
       try
       {
-        System.Drawing.Image source =
-        System.Drawing.Image.FromFile(inputPath);
-        System.Drawing.Image target =
-        new System.Drawing.Bitmap(source.Width, source.Height);
-        Graphics graphics = System.Drawing.Graphics.FromImage(target);
-        // Clearing to white first makes transparent source pixels come out white.
-        graphics.Clear(System.Drawing.Color.White);
-        graphics.DrawImage(source, 0, 0, target.Width, target.Height);
-        graphics.Flush(System.Drawing.Drawing2D.FlushIntention.Sync);
-        graphics.Dispose();
-        // The source can be released here because the target already holds the drawn pixels.
-        source.Dispose();
-        target.Save(outputPath, imageFormat);
+        // The using blocks release both images, also on a failure
+        using (System.Drawing.Image source =
+        System.Drawing.Image.FromFile(inputPath))
+        using (System.Drawing.Image target =
+        new System.Drawing.Bitmap(source.Width, source.Height))
+        {
+          Graphics graphics = System.Drawing.Graphics.FromImage(target);
+          // Clearing to white first makes transparent source pixels come out white.
+          graphics.Clear(System.Drawing.Color.White);
+          graphics.DrawImage(source, 0, 0, target.Width, target.Height);
+          graphics.Flush(System.Drawing.Drawing2D.FlushIntention.Sync);
+          graphics.Dispose();
+          // The source can be released here because the target already holds the drawn pixels.
+          source.Dispose();
+          target.Save(outputPath, imageFormat);
+        }
       }
-      catch { }
+      // A failure is told by the exit code
+      catch { Environment.ExitCode = 1; }
     }
   }
 }
