@@ -88,7 +88,7 @@ namespace FileConverter
           96d, 96d, PixelFormats.Default);
           bitmap.Render(page.Visual);
           BmpBitmapEncoder encoder = new BmpBitmapEncoder();
-          encoder.Frames.Add(BitmapFrame.Create(bitmap as BitmapSource));
+          encoder.Frames.Add(BitmapFrame.Create(bitmap));
           // Each page is saved as the output path, then the separator, then the page number from
           // 1, then the extension.
           using (FileStream stream = new FileStream(outputPath + StringTable.PageSeparator() + (pageIndex + 1).ToString() + StringTable.PageExtension(),

@@ -57,18 +57,17 @@ namespace PrintViewer
             PrintJob job2 = printer.GetJob((int)temp2.Tag);
 
             int result = 0;
-            if (sortItem == 1)
+            if (sortItem == ToolbarWrapper.JOBS_SORT_BY_QUEUE)
                 result=Compare(job1.GetPosition(), job2.GetPosition());
-            else if (sortItem == 2)
+            else if (sortItem == ToolbarWrapper.JOBS_SORT_BY_NAME)
                 result = Compare(job1.GetDocument(), job2.GetDocument());
-            else if (sortItem == 3)
+            else if (sortItem == ToolbarWrapper.JOBS_SORT_BY_SIZE)
                 result = Compare(job1.GetSizeBytes(), job2.GetSizeBytes());
-            else if (sortItem == 4)
+            else if (sortItem == ToolbarWrapper.JOBS_SORT_BY_DATE)
                 result = Compare(job1.GetDateTimeSubmitted(), job2.GetDateTimeSubmitted());
 
-            // Sort order 2 means descending, so the ascending result is negated; any other value
-            // leaves the order ascending.
-            if (sortOrder == 2)
+            // Descending negates the ascending result; any other value leaves the order ascending.
+            if (sortOrder == ToolbarWrapper.SORT_DESCENDING)
                 result *= -1;
 
             return result;

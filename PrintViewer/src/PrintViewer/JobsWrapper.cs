@@ -146,11 +146,8 @@ namespace PrintViewer
             Image temp = srcImg.Clone() as Image;
             Graphics g = Graphics.FromImage(temp);            
 
-            Pen pen;
-            Pen pDummy;
-            pDummy = new Pen(color, (float)width); 
-            pDummy.Alignment = PenAlignment.Center;
-            pen = pDummy;
+            Pen pen = new Pen(color, width);
+            pen.Alignment = PenAlignment.Center;
             g.DrawRectangle(pen, 0,0,temp.Width, temp.Height);                         
 
             pen.Dispose();
@@ -773,10 +770,10 @@ namespace PrintViewer
             item.BeginEdit();           
         }
 
-        public bool PopulatePositions(ToolStripComboBox comboxBox)
+        public bool PopulatePositions(ToolStripComboBox comboBox)
         {
             bool ret=false;
-            comboxBox.Items.Clear();
+            comboBox.Items.Clear();
 
             if (jobsList.SelectedItems.Count > 1) return false;
 
@@ -791,10 +788,10 @@ namespace PrintViewer
 
                 // The loop starts at 0, so the options run from 1 to the number of jobs.
                 for(int i=0;i<selectedPrinter.GetNumJobs();i++)
-                    comboxBox.Items.Add((i+1).ToString());
+                    comboBox.Items.Add((i+1).ToString());
 
                 // Positions start at 1 and combo indexes at 0.
-                comboxBox.SelectedIndex = (int)job.GetPosition() - 1;   //Because position uses 1.. n positions
+                comboBox.SelectedIndex = (int)job.GetPosition() - 1;   //Because position uses 1.. n positions
 
                 ret = true;
             }
@@ -805,13 +802,13 @@ namespace PrintViewer
             return ret;
         }
 
-        public bool ChangePosition(ToolStripComboBox comboxBox)
+        public bool ChangePosition(ToolStripComboBox comboBox)
         {
             ListViewItem item = jobsList.SelectedItems[0];
             int num = Convert.ToInt32(item.Tag);
             PrintJob job = selectedPrinter.GetJob(num);
             // Converts the combo index back to a 1-based position.
-            return(job.ChangePosition(comboxBox.SelectedIndex + 1));            
+            return(job.ChangePosition(comboBox.SelectedIndex + 1));            
         }
 
 

@@ -314,13 +314,13 @@ namespace PrintViewer {
 		/// <param name="file"></param>
 		/// <returns></returns>
 		private Image ImageFromFile(string file) {
-			MemoryStream fs;
+			MemoryStream stream;
 			Image image = null;
 			// Image.FromStream needs its stream for the life of the image, so the file is read into
 			// memory and closed at once.
-			fs = new MemoryStream(File.ReadAllBytes(file));
-			if(fs == null) return null;
-			image = Image.FromStream(fs);
+			stream = new MemoryStream(File.ReadAllBytes(file));
+			if(stream == null) return null;
+			image = Image.FromStream(stream);
 			return image;
 		}
 
@@ -635,19 +635,19 @@ namespace PrintViewer {
 				ManagementObjectCollection queryCollection = query.Get();
 				uint jobId;
 				DateTime timeSubmitted;
-				ManagementObject port;
+				ManagementObject jobObject;
 				string match;
 				int n;
 				string file;
 				foreach (ManagementObject obj in queryCollection) {
 					jobId = 0;
 					timeSubmitted = DateTime.Now;
-					port = obj;
+					jobObject = obj;
 					try {
 						// A value that can't be read leaves jobId 0 or timeSubmitted MinValue.
 						// That job then matches no file, so its images would be deleted.
-						WMITags.Get(ref jobId, ref port, "JobId");
-						WMITags.Get(ref timeSubmitted, ref port, "TimeSubmitted");
+						WMITags.Get(ref jobId, ref jobObject, "JobId");
+						WMITags.Get(ref timeSubmitted, ref jobObject, "TimeSubmitted");
 						match = FormatJobFile(jobId, timeSubmitted).ToLower();
 						for (n = 0; n < fileNames.Length; n++) {
 							// A file name shorter than the match is not one of this job's files

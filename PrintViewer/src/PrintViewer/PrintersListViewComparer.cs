@@ -38,14 +38,14 @@ namespace PrintViewer
             int Direction = Settings.GetPrinterSortOrder();
 
             // Sort by printer
-            if ( Sort == 1 ) Result = Compare(list1.Text,list2.Text);
+            if ( Sort == ToolbarWrapper.PRINTER_SORT_BY_NAME ) Result = Compare(list1.Text,list2.Text);
             // Sort by number of jobs
-            else if ( Sort == 2 ) {
+            else if ( Sort == ToolbarWrapper.PRINTER_SORT_BY_JOBS ) {
                 Result = Compare(GetNumJobs(list1.Text),GetNumJobs(list2.Text));
             }
 
             // Reverse the sort ?
-            if ( Direction == 2 ) Result *= -1;
+            if ( Direction == ToolbarWrapper.SORT_DESCENDING ) Result *= -1;
 
             return(Result);
         }

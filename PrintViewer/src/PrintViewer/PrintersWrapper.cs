@@ -192,8 +192,8 @@ namespace PrintViewer
             }
 
             // Tag, not the visible index, identifies the printer.
-            int Printer = Convert.ToInt32(printersList.SelectedItems[0].Tag);
-            PrintViewer.Printer printer = printers.Get(Printer);
+            int index = Convert.ToInt32(printersList.SelectedItems[0].Tag);
+            Printer printer = printers.Get(index);
 
             // Set the preview details for this printer
             form.info.Show(ref printer);
@@ -201,12 +201,12 @@ namespace PrintViewer
 
             // Thumbnail work is restarted only when the printer changes. Reselecting the same
             // printer just refreshes info and toolbar.
-            if ( Printer != currentPrinterSelected ) {
+            if ( index != currentPrinterSelected ) {
                 // This is a different printer so show the printer and stop the
                 // thumbnail processing before doing anything else
                 form.jobs.StopAndWait();
                 form.statusbar.Show(ref printer);
-                currentPrinterSelected = Printer;
+                currentPrinterSelected = index;
 
                 // Update the preview details - this starts the thumbnail
                 // processing in the Print Job ListView
@@ -248,8 +248,8 @@ namespace PrintViewer
                 // Runs even when the edit was cancelled, so the label suffix removed by Rename is
                 // always restored.
                 ListViewItem Item = printersList.Items[e.Item];
-                int Printer = Convert.ToInt32(Item.Tag);
-                PrintViewer.Printer printer = printers.Get(Printer);
+                int index = Convert.ToInt32(Item.Tag);
+                Printer printer = printers.Get(index);
                 
                 try {
                     printer.Rename(e.Label);
@@ -277,11 +277,11 @@ namespace PrintViewer
 
             // Get the index and reference to the selected element
             ListViewItem Item = printersList.Items[Convert.ToInt32(refreshPrinter.Tag)];
-            int Printer = Convert.ToInt32(Item.Tag);
-            PrintViewer.Printer printers = this.printers.Get(Printer);
+            int index = Convert.ToInt32(Item.Tag);
+            Printer printer = printers.Get(index);
 
             // Update the information now
-            SetPrinterLabel(ref Item,ref printers);
+            SetPrinterLabel(ref Item,ref printer);
         }
 
         public void NoteFocus () {
@@ -573,8 +573,8 @@ namespace PrintViewer
             // Get the selected printer
             ListViewItem item = printersList.SelectedItems[0];
             // The printer is looked up through Tag, as elsewhere.
-            int printer = Convert.ToInt32(printersList.SelectedItems[0].Tag);
-            Printer selectedPrinter = printers.Get(printer);
+            int index = Convert.ToInt32(printersList.SelectedItems[0].Tag);
+            Printer selectedPrinter = printers.Get(index);
 
             // Set the label to just the name
             item.Text = selectedPrinter.GetName();

@@ -143,16 +143,16 @@ namespace PrintViewer
             saveSmallSize.Text += FormatSize(printJob.GetThumbnail());
 
             // Setup ToolTips
-            ToolTip ToolTip = new ToolTip();
-            ToolTip.AutoPopDelay = 5000;
-            ToolTip.InitialDelay = 1000;
-            ToolTip.ReshowDelay = 500;
-            ToolTip.ShowAlways = true;
-            ToolTip.SetToolTip(this.saveFullSize,"Save using full size of queued print job");
-            ToolTip.SetToolTip(this.saveReducedSize,"Save using size of image as displayed");
-            ToolTip.SetToolTip(this.saveSmallSize,"Save using thumbnail image size");
-            ToolTip.SetToolTip(this.saveButton,"Save image to file");
-            ToolTip.SetToolTip(this.saveCancelButton,"Cancel without saving");
+            ToolTip toolTip = new ToolTip();
+            toolTip.AutoPopDelay = 5000;
+            toolTip.InitialDelay = 1000;
+            toolTip.ReshowDelay = 500;
+            toolTip.ShowAlways = true;
+            toolTip.SetToolTip(this.saveFullSize,"Save using full size of queued print job");
+            toolTip.SetToolTip(this.saveReducedSize,"Save using size of image as displayed");
+            toolTip.SetToolTip(this.saveSmallSize,"Save using thumbnail image size");
+            toolTip.SetToolTip(this.saveButton,"Save image to file");
+            toolTip.SetToolTip(this.saveCancelButton,"Cancel without saving");
         }
         
         // The Save button was pushed, figure out which way the user wants to save it

@@ -223,8 +223,7 @@ namespace PrintViewer
 
         public static int GetJobsSortItem()
         {
-            // Default 1 is ToolbarWrapper.JOBS_SORT_BY_QUEUE.
-            return Settings.GetRegistryValue(Settings.KEY_JOBS_SORT_ITEM, 1);
+            return Settings.GetRegistryValue(Settings.KEY_JOBS_SORT_ITEM, ToolbarWrapper.JOBS_SORT_BY_QUEUE);
         }
 
         public static void SetJobsSortItem(int item)
@@ -234,8 +233,7 @@ namespace PrintViewer
 
         public static int GetJobsSortOrder()
         {
-            // Default 1 is ToolbarWrapper.SORT_ASCENDING.
-            return Settings.GetRegistryValue(Settings.KEY_JOBS_SORT_ORDER, 1);
+            return Settings.GetRegistryValue(Settings.KEY_JOBS_SORT_ORDER, ToolbarWrapper.SORT_ASCENDING);
         }
 
         public static void SetJobsSortOrder(int item)
@@ -245,8 +243,7 @@ namespace PrintViewer
 
         public static int GetPrinterSortItem()
         {
-            // Default 1 is ToolbarWrapper.PRINTER_SORT_BY_NAME.
-            return Settings.GetRegistryValue(Settings.KEY_PRINTER_SORT_ITEM, 1);
+            return Settings.GetRegistryValue(Settings.KEY_PRINTER_SORT_ITEM, ToolbarWrapper.PRINTER_SORT_BY_NAME);
         }
 
         public static void SetPrinterSortItem(int item)
@@ -256,8 +253,7 @@ namespace PrintViewer
 
         public static int GetPrinterSortOrder()
         {
-            // Default 1 is ToolbarWrapper.SORT_ASCENDING.
-            return Settings.GetRegistryValue(Settings.KEY_PRINTER_SORT_ORDER, 1);
+            return Settings.GetRegistryValue(Settings.KEY_PRINTER_SORT_ORDER, ToolbarWrapper.SORT_ASCENDING);
         }
 
         public static void SetPrinterSortOrder(int item)
