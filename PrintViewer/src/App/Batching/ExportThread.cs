@@ -125,12 +125,12 @@ namespace App.Batching
 		private ItemSource m_Report;
 		private Validator m_PrintForms;
 
-		public CheckJob(ref ItemSource pr, ref Validator pr2, int progs) : base(progs, a.cd.bmn())
+		public CheckJob(ref ItemSource report, ref Validator printForms, int count) : base(count, a.cd.bmn())
 		{
 
-			m_Count = progs;
-			m_Report = pr;
-			m_PrintForms = pr2;
+			m_Count = count;
+			m_Report = report;
+			m_PrintForms = printForms;
 		}
 
 		protected override void Run()
@@ -140,7 +140,7 @@ namespace App.Batching
 				if (m_Cancel)
 					break;
 
-				// The same report is printed once per pass, progs times in all; one failed pass
+				// The same report is printed once per pass, count times in all; one failed pass
 				// fails the job.
 				MSG_OK &= m_PrintForms.PrintRpt(m_Report);
 				isThreadRunning(i);

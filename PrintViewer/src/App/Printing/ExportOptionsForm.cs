@@ -30,18 +30,15 @@ namespace App.Printing
     {
       InitializeComponent();
       this.cmsContinue.Checked = true;
-      RadioButton radioButton1 = this.cmsContinue;
-      radioButton1.Text = radioButton1.Text + AppStrings.OptionPrefix() + wrkFirst + AppStrings.OptionSuffix();
-      RadioButton radioButton2 = this.cmsSingle;
-      radioButton2.Text = radioButton2.Text + AppStrings.OptionPrefix() + wrkSecond + AppStrings.OptionSuffix();
-      RadioButton radioButton3 = this.cmsMulti;
-      radioButton3.Text = radioButton3.Text + AppStrings.OptionPrefix() + wrkThird + AppStrings.OptionSuffix();
+      this.cmsContinue.Text += AppStrings.OptionPrefix() + wrkFirst + AppStrings.OptionSuffix();
+      this.cmsSingle.Text += AppStrings.OptionPrefix() + wrkSecond + AppStrings.OptionSuffix();
+      this.cmsMulti.Text += AppStrings.OptionPrefix() + wrkThird + AppStrings.OptionSuffix();
     }
 
     /// <summary>
     /// Tooltips are attached on Load rather than in the constructor.
     /// </summary>
-    private void preInitializeComponent(object source, EventArgs e)
+    private void ExportOptionsForm_Load(object source, EventArgs e)
     {
       ToolTip wrkToolTip = new ToolTip()
       {
@@ -50,11 +47,11 @@ namespace App.Printing
         ReshowDelay = 500,
         ShowAlways = true
       };
-      wrkToolTip.SetToolTip((Control)this.cmsContinue, AppStrings.FirstOptionTip());
-      wrkToolTip.SetToolTip((Control)this.cmsSingle, AppStrings.SecondOptionTip());
-      wrkToolTip.SetToolTip((Control)this.cmsMulti, AppStrings.ThirdOptionTip());
-      wrkToolTip.SetToolTip((Control)this.cmtContinue, AppStrings.OkButtonTip());
-      wrkToolTip.SetToolTip((Control)this.cmtCancel, AppStrings.CancelButtonTip());
+      wrkToolTip.SetToolTip(this.cmsContinue, AppStrings.FirstOptionTip());
+      wrkToolTip.SetToolTip(this.cmsSingle, AppStrings.SecondOptionTip());
+      wrkToolTip.SetToolTip(this.cmsMulti, AppStrings.ThirdOptionTip());
+      wrkToolTip.SetToolTip(this.cmtContinue, AppStrings.OkButtonTip());
+      wrkToolTip.SetToolTip(this.cmtCancel, AppStrings.CancelButtonTip());
     }
 
     /// <summary>
@@ -154,7 +151,7 @@ namespace App.Printing
       this.StartPosition = FormStartPosition.CenterParent;
       this.Text = AppStrings.ExportFormTitle();
       this.TopMost = true;
-      this.Load += new EventHandler(this.preInitializeComponent);
+      this.Load += new EventHandler(this.ExportOptionsForm_Load);
       this.ResumeLayout(false);
       this.PerformLayout();
     }

@@ -58,7 +58,7 @@ namespace App.Printing {
         /// <summary>
         ///   (ビットマップ) に類似した型 System.Drawing.Bitmap のローカライズされたリソースを検索します。
         /// </summary>
-        internal static System.Drawing.Bitmap LoadIcon02() {
+        internal static System.Drawing.Bitmap LoadDeleteIcon() {
             object obj = Resources.GetObject(a.AppStrings.bjo(), resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
@@ -73,7 +73,7 @@ namespace App.Printing {
         /// <summary>
         ///   (ビットマップ) に類似した型 System.Drawing.Bitmap のローカライズされたリソースを検索します。
         /// </summary>
-        internal static System.Drawing.Bitmap LoadIcon03() {
+        internal static System.Drawing.Bitmap LoadOptionsIcon() {
             object obj = Resources.GetObject(a.AppStrings.bjq(), resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
@@ -81,7 +81,7 @@ namespace App.Printing {
         /// <summary>
         ///   ローカライズされた文字列を検索します。
         /// </summary>
-        internal static string LoadText02() {
+        internal static string LoadProductName() {
             return Resources.GetString(a.AppStrings.bjr(), resourceCulture);
         }
         
@@ -96,7 +96,7 @@ namespace App.Printing {
         /// <summary>
         ///   (ビットマップ) に類似した型 System.Drawing.Bitmap のローカライズされたリソースを検索します。
         /// </summary>
-        internal static System.Drawing.Bitmap LoadIcon05() {
+        internal static System.Drawing.Bitmap LoadHelpIcon() {
             object obj = Resources.GetObject(a.AppStrings.bjt(), resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
@@ -135,7 +135,7 @@ namespace App.Printing {
         /// <summary>
         ///   (ビットマップ) に類似した型 System.Drawing.Bitmap のローカライズされたリソースを検索します。
         /// </summary>
-        internal static System.Drawing.Bitmap LoadIcon09() {
+        internal static System.Drawing.Bitmap LoadPauseIcon() {
             object obj = Resources.GetObject(a.AppStrings.bjy(), resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
@@ -151,7 +151,7 @@ namespace App.Printing {
         /// <summary>
         ///   (ビットマップ) に類似した型 System.Drawing.Bitmap のローカライズされたリソースを検索します。
         /// </summary>
-        internal static System.Drawing.Bitmap LoadIcon11() {
+        internal static System.Drawing.Bitmap LoadPrinterIcon() {
             object obj = Resources.GetObject(a.AppStrings.bka(), resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
@@ -159,7 +159,7 @@ namespace App.Printing {
         /// <summary>
         ///   (ビットマップ) に類似した型 System.Drawing.Bitmap のローカライズされたリソースを検索します。
         /// </summary>
-        internal static System.Drawing.Bitmap LoadIcon12() {
+        internal static System.Drawing.Bitmap LoadPausedPrinterIcon() {
             object obj = Resources.GetObject(a.AppStrings.bkb(), resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
@@ -189,7 +189,7 @@ namespace App.Printing {
         /// <summary>
         ///   (ビットマップ) に類似した型 System.Drawing.Bitmap のローカライズされたリソースを検索します。
         /// </summary>
-        internal static System.Drawing.Bitmap LoadIcon14() {
+        internal static System.Drawing.Bitmap LoadRefreshIcon() {
             object obj = Resources.GetObject(a.AppStrings.bkf(), resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
@@ -197,7 +197,7 @@ namespace App.Printing {
         /// <summary>
         ///   (ビットマップ) に類似した型 System.Drawing.Bitmap のローカライズされたリソースを検索します。
         /// </summary>
-        internal static System.Drawing.Bitmap LoadIcon15() {
+        internal static System.Drawing.Bitmap LoadResumeIcon() {
             object obj = Resources.GetObject(a.AppStrings.bkg(), resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
@@ -229,7 +229,7 @@ namespace App.Printing {
         /// <summary>
         ///   (ビットマップ) に類似した型 System.Drawing.Bitmap のローカライズされたリソースを検索します。
         /// </summary>
-        internal static System.Drawing.Bitmap LoadIcon19() {
+        internal static System.Drawing.Bitmap LoadDetailsIcon() {
             object obj = Resources.GetObject(a.AppStrings.bkk(), resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }

@@ -10,7 +10,7 @@ namespace App.Printing
     public class MainForm : Form
     {
         private const string IniSect = "Main";
-        Timer tmStart;
+        Timer tmClosing;
         System.ComponentModel.IContainer components;
         private StatusStrip stsIndicators;
         private ToolStripProgressBar pbProgress;
@@ -64,7 +64,7 @@ namespace App.Printing
         /// </summary>
         private void mmnMain_Load(object sender, EventArgs e)
         {
-            Text = LocalizedResources.LoadText02();
+            Text = LocalizedResources.LoadProductName();
             if (Program.Session.Current != Program.Session.Expected)
             { ErrorLogger.Log(AppStrings.LogSessionMismatch()); }
             else
@@ -89,11 +89,11 @@ namespace App.Printing
                     if (wrkState == true)
                     { this.WindowState = FormWindowState.Maximized; }
                 }
-                int wrkSize1;
+                int wrkSplitter;
                 // A stored position of zero or less means none was saved, so the designer default
                 // stays.
-                if ((wrkSize1 = RegistrySettings.GetSplitterPosition()) > 0)
-                { this.splMain.SplitterDistance = wrkSize1; }
+                if ((wrkSplitter = RegistrySettings.GetSplitterPosition()) > 0)
+                { this.splMain.SplitterDistance = wrkSplitter; }
             }
             catch { ErrorLogger.Log(AppStrings.LogRestoreSizeFailed()); }
 
@@ -122,11 +122,11 @@ namespace App.Printing
             // Keep waiting while any part still reports work. Stopping the timer first makes the
             // following Close reach the else branch of FormClosing with Enabled false, so the
             // close is not cancelled again.
-            if (this.StatusUpdater.IsIdle() == true ||
+            if (this.StatusUpdater.IsBusy() == true ||
                 this.ListController.IsBusy() == true ||
                 this.GridController.IsBusy() == true)
             { return; }
-            tmStart.Stop();
+            tmClosing.Stop();
             ErrorLogger.Log(AppStrings.LogShutdownComplete());
             this.Close();
         }
@@ -138,10 +138,10 @@ namespace App.Printing
         private void mmnMain_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            // The first close request is always cancelled here; tmStart being null means shutdown
+            // The first close request is always cancelled here; tmClosing being null means shutdown
             // has not started yet. The form closes only when CheckTimer_Tick calls Close after the
             // background work has stopped.
-            if (tmStart == null)
+            if (tmClosing == null)
             {
                 // Cancel is set before the prompt so that answering No, or returning early, leaves
                 // the window open.
@@ -155,7 +155,7 @@ namespace App.Printing
                 // The prompt appears only when at least one enabled warning applied; with an empty
                 // buffer the close goes ahead with no question.
                 if (wrkBuffer.Length > 0 && MessageBox.Show(wrkBuffer.ToString() + AppStrings.CloseConfirmQuestion(),
-                    LocalizedResources.LoadText02(),
+                    LocalizedResources.LoadProductName(),
                     MessageBoxButtons.YesNo) != DialogResult.Yes)
                 { this.Cursor = Cursors.Default; return; }
                 // Start task to shut down threads
@@ -166,16 +166,16 @@ namespace App.Printing
                 this.ListController.RequestStop();
                 this.GridController.RequestStop();
                 // The timer polls every 100 ms; its Tick handler calls Close again once the
-                // controllers stop reporting busy. A non-null tmStart marks that shutdown has
+                // controllers stop reporting busy. A non-null tmClosing marks that shutdown has
                 // begun, so later closing attempts take the else branch.
-                tmStart = new Timer() { Interval = 100 };
-                tmStart.Tick += this.CheckTimer_Tick;
-                tmStart.Start();
+                tmClosing = new Timer() { Interval = 100 };
+                tmClosing.Tick += this.CheckTimer_Tick;
+                tmClosing.Start();
             }
             else
             {
                 // Close after tasks are done
-                if (tmStart.Enabled == true)
+                if (tmClosing.Enabled == true)
                 {
                     e.Cancel = true;
                     return;
@@ -627,7 +627,7 @@ namespace App.Printing
             this.ddbHelp.Size = new Size(26, 22);
             this.ddbHelp.Text = AppStrings.HelpButtonText();
             // mnuHelpHelp
-            this.mnuHelpHelp.Image = LocalizedResources.LoadIcon05();
+            this.mnuHelpHelp.Image = LocalizedResources.LoadHelpIcon();
             this.mnuHelpHelp.Name = AppStrings.HelpItemName();
             this.mnuHelpHelp.ShortcutKeys = Keys.F1;
             this.mnuHelpHelp.Size = new Size(185, 22);
@@ -647,7 +647,7 @@ namespace App.Printing
             this.mnuHelpFeedback.Text = AppStrings.FeedbackItemText();
             this.mnuHelpFeedback.Click += new EventHandler(this.mnuHelpFeedback_Click);
             // mnuHelpAbout
-            this.mnuHelpAbout.Image = LocalizedResources.LoadIcon05();
+            this.mnuHelpAbout.Image = LocalizedResources.LoadHelpIcon();
             this.mnuHelpAbout.Name = AppStrings.AboutItemName();
             this.mnuHelpAbout.Size = new Size(185, 22);
             this.mnuHelpAbout.Text = AppStrings.AboutItemText();

@@ -104,12 +104,12 @@ namespace App.Printing
         /// Tests only the paused bit of the native status word, so other status bits set at the
         /// same time do not change the result.
         /// </summary>
-        public bool IsPaused() { return (((job_info.Status & JobStatusPaused) != 0) ? true : false); }
+        public bool IsPaused() { return (job_info.Status & JobStatusPaused) != 0; }
 
         /// <summary>
-        /// Tests the error bit of the native status word, not a spooling bit.
+        /// Tests the error bit of the native status word.
         /// </summary>
-        public bool IsSpooling() { return (((job_info.Status & JobStatusError) != 0) ? true : false); }
+        public bool IsError() { return (job_info.Status & JobStatusError) != 0; }
 
         public string GetMachineName() { return job_info.MachineName; }
 
@@ -181,7 +181,7 @@ namespace App.Printing
             return AppStrings.OperationUnsupported();
         }
 
-        public string GetDuplexText()
+        public string GetColorText()
         {
             string result;
             switch (job_ticket.OutputColor)
@@ -200,7 +200,7 @@ namespace App.Printing
             return result;
         }
 
-        public string GetErrorText()
+        public string GetQualityText()
         {
             string result;
             switch (job_ticket.Quality)
@@ -273,7 +273,7 @@ namespace App.Printing
             return AppStrings.UnknownValue();
         }
 
-        public string GetColorModeText()
+        public string GetDuplexText()
         {
             string result;
             switch (job_ticket.Duplex)
@@ -507,7 +507,7 @@ namespace App.Printing
         /// </summary>
         void UpdatePrintJobInformation()
         {
-            IntPtr sli_buffer = IntPtr.Zero;
+            IntPtr printer_handle = IntPtr.Zero;
             try
             {
                 // Only PrintJobException is caught here; any other exception from the print server
@@ -526,8 +526,8 @@ namespace App.Printing
 
             try
             {
-                sli_buffer = NativeMethods.OpenPrinter(this.printer.GetPrinterName());
-                NativeMethods.GetJob(sli_buffer, this.job_info.JobId, ref this.job_info, ref this.job_ticket);
+                printer_handle = NativeMethods.OpenPrinter(this.printer.GetPrinterName());
+                NativeMethods.GetJob(printer_handle, this.job_info.JobId, ref this.job_info, ref this.job_ticket);
             }
             catch (Win32Exception e)
             {
@@ -539,7 +539,7 @@ namespace App.Printing
             }
             finally
             {
-                NativeMethods.ClosePrinter(sli_buffer);
+                NativeMethods.ClosePrinter(printer_handle);
             }
         }
 
@@ -658,11 +658,11 @@ namespace App.Printing
                 // changed, so all other job settings stay as they are.
                 try
                 {
-                    NativeMethods.NativeJobProperties job_info_3 = default(NativeMethods.NativeJobProperties);
-                    NativeMethods.GetJob(printer_handle, GetJobId(), ref job_info_3);
+                    NativeMethods.NativeJobProperties job_properties = default(NativeMethods.NativeJobProperties);
+                    NativeMethods.GetJob(printer_handle, GetJobId(), ref job_properties);
 
-                    job_info_3.Name = name;
-                    NativeMethods.SetJob(printer_handle, GetJobId(), ref job_info_3);
+                    job_properties.Name = name;
+                    NativeMethods.SetJob(printer_handle, GetJobId(), ref job_properties);
                 }
                 finally
                 {
@@ -690,15 +690,15 @@ namespace App.Printing
 
                 try
                 {
-                    NativeMethods.NativeJobProperties job_info_2 = default(NativeMethods.NativeJobProperties);
-                    NativeMethods.GetJob(printer_handle, GetJobId(), ref job_info_2);
+                    NativeMethods.NativeJobProperties job_properties = default(NativeMethods.NativeJobProperties);
+                    NativeMethods.GetJob(printer_handle, GetJobId(), ref job_properties);
 
                     // SetJob is called only when the priority really changes, and the return value
                     // tells the caller whether a change was written.
-                    if ((int)job_info_2.Priority != priority)
+                    if ((int)job_properties.Priority != priority)
                     {
-                        job_info_2.Priority = (uint)priority;
-                        NativeMethods.SetJob(printer_handle, GetJobId(), ref job_info_2);
+                        job_properties.Priority = (uint)priority;
+                        NativeMethods.SetJob(printer_handle, GetJobId(), ref job_properties);
                         result = true;
                     }
                 }
@@ -728,26 +728,26 @@ namespace App.Printing
             try
             {
                 string[] files = Directory.GetFiles(Program.LogDirectory, AppStrings.FileFilter());
-                ManagementObjectSearcher mcno = new ManagementObjectSearcher(AppStrings.PrinterQuery());
-                foreach (ManagementObject printer in mcno.Get())
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher(AppStrings.PrinterQuery());
+                foreach (ManagementObject printer in searcher.Get())
                 {
                     string printer_name = (string)printer[AppStrings.NameProperty()];
                     LocalPrintServer server = new LocalPrintServer();
                     foreach (PrintSystemJobInfo job in server.GetPrintQueue(printer_name).GetPrintJobInfoCollection())
                     {
-                        NativeMethods.NativeTimestamp asst = new NativeMethods.NativeTimestamp();
+                        NativeMethods.NativeTimestamp submitted = new NativeMethods.NativeTimestamp();
                         // The submission time is copied field by field into the same timestamp
                         // shape the cache key is built from, so the keys made here match the ones
                         // made when the previews were written.
-                        asst.Year = (ushort)job.TimeJobSubmitted.Year;
-                        asst.Month = (ushort)job.TimeJobSubmitted.Month;
-                        asst.Day = (ushort)job.TimeJobSubmitted.Day;
-                        asst.Hour = (ushort)job.TimeJobSubmitted.Hour;
-                        asst.Minute = (ushort)job.TimeJobSubmitted.Minute;
-                        asst.Second = (ushort)job.TimeJobSubmitted.Second;
+                        submitted.Year = (ushort)job.TimeJobSubmitted.Year;
+                        submitted.Month = (ushort)job.TimeJobSubmitted.Month;
+                        submitted.Day = (ushort)job.TimeJobSubmitted.Day;
+                        submitted.Hour = (ushort)job.TimeJobSubmitted.Hour;
+                        submitted.Minute = (ushort)job.TimeJobSubmitted.Minute;
+                        submitted.Second = (ushort)job.TimeJobSubmitted.Second;
                         // Lowercased so the prefix test below ignores case, because the key is
                         // compared against file names returned by Directory.GetFiles.
-                        string file_path = BuildJobKey((uint)job.JobIdentifier, asst).ToLower();
+                        string file_path = BuildJobKey((uint)job.JobIdentifier, submitted).ToLower();
 
                         for (int i = 0; i < files.Length; i++)
                         {

@@ -216,10 +216,10 @@ namespace App.Printing
             largeImages.TransparentColor = Color.White;
             smallImages.ImageSize = new Size( SmallIconWidth, SmallIconHeight );
             smallImages.TransparentColor = Color.White;
-            largeImages.Images.Add( LocalizedResources.LoadIcon11() );
-            smallImages.Images.Add( LocalizedResources.LoadIcon11() );
-            largeImages.Images.Add( LocalizedResources.LoadIcon12() );
-            smallImages.Images.Add( LocalizedResources.LoadIcon12() );
+            largeImages.Images.Add( LocalizedResources.LoadPrinterIcon() );
+            smallImages.Images.Add( LocalizedResources.LoadPrinterIcon() );
+            largeImages.Images.Add( LocalizedResources.LoadPausedPrinterIcon() );
+            smallImages.Images.Add( LocalizedResources.LoadPausedPrinterIcon() );
             listView.LargeImageList = largeImages;
             listView.SmallImageList = smallImages;
 
@@ -287,7 +287,7 @@ namespace App.Printing
             if ( 0 == printers.GetCount() )
             {
                 MessageBox.Show( Form.ActiveForm, AppStrings.NoPrinters(),
-                    LocalizedResources.LoadText02(), MessageBoxButtons.OK );
+                    LocalizedResources.LoadProductName(), MessageBoxButtons.OK );
             }
 
             // The default printer is selected only on the first load, not after Reload. The check
@@ -414,39 +414,39 @@ namespace App.Printing
                 for ( int pi = 0; pi < printers.GetCount(); pi++ )
                 {
                     // Process redirecting printer jobs.
-                    FileItem pdl = printers.GetPrinter( pi );
-                    if ( pdl.IsRedirecting() )
+                    FileItem redirecting = printers.GetPrinter( pi );
+                    if ( redirecting.IsRedirecting() )
                     {
-                        FileItem pr = printers.GetPrinter( pdl.GetRedirectTarget() );
-                        pdl.ReloadJobs();
+                        FileItem target = printers.GetPrinter( redirecting.GetRedirectTarget() );
+                        redirecting.ReloadJobs();
                         try
                         {
-                            for ( int ji = 0; ji < pdl.GetJobCount(); ji++ )
+                            for ( int ji = 0; ji < redirecting.GetJobCount(); ji++ )
                             {
                                 if ( stopRequested )
                                 {
                                     return;
                                 }
-                                PrintJob js = pdl.GetJob( ji );
-                                if ( js.IsQueued() )
+                                PrintJob job = redirecting.GetJob( ji );
+                                if ( job.IsQueued() )
                                 {
                                     // The job is passed on with a wait setting of 1 and the
                                     // source's copy mode. An empty page list counts as failure and
                                     // goes to the catch below.
-                                    ArrayList pageNumbers = pr.TransferJob( ref pdl, ref js, 1, pdl.IsCopyMode(), AppStrings.RedirectJobTag() );
+                                    ArrayList pageNumbers = target.TransferJob( ref redirecting, ref job, 1, redirecting.IsCopyMode(), AppStrings.RedirectJobTag() );
                                     if ( 0 < pageNumbers.Count )
                                     {
                                         // The job now lives in the target printer.
-                                        pdl.RemoveJob( ji );
+                                        redirecting.RemoveJob( ji );
                                         // The next job has moved down into this index.
                                         ji--;
-                                        ListUpdateCallback dd = UpdatePrinterItem;
+                                        ListUpdateCallback updateItem = UpdatePrinterItem;
                                         // The source is refreshed with an empty page list, which
                                         // clears the job grid if it is the selected printer. The
                                         // target gets the transferred page numbers so the grid can
                                         // show them.
-                                        listView.Invoke( dd, new Object[] { pdl, pi, new ArrayList( 0 ) } );
-                                        listView.Invoke( dd, new Object[] { pr, pdl.GetRedirectTarget(), pageNumbers } );
+                                        listView.Invoke( updateItem, new Object[] { redirecting, pi, new ArrayList( 0 ) } );
+                                        listView.Invoke( updateItem, new Object[] { target, redirecting.GetRedirectTarget(), pageNumbers } );
                                     }
                                     else
                                     {
@@ -457,20 +457,20 @@ namespace App.Printing
                         }
                         catch (Exception e)
                         {
-                            ErrorLogger.Log( AppStrings.RedirectFailedPrefix() + pdl.GetName() + AppStrings.RedirectFailedMiddle()
-                                + pr.GetName() + AppStrings.Period(), e );
+                            ErrorLogger.Log( AppStrings.RedirectFailedPrefix() + redirecting.GetName() + AppStrings.RedirectFailedMiddle()
+                                + target.GetName() + AppStrings.Period(), e );
                             // Turns redirection off for this printer after a failure, so the same
                             // failing job is not retried every interval. The break leaves the job
                             // loop for this printer only, and the outer loop goes on with the next
                             // printer.
-                            pdl.SetRedirect( -1, false );
+                            redirecting.SetRedirect( -1, false );
 
-                            MessageBoxCallback df = MessageBox.Show;
+                            MessageBoxCallback showMessage = MessageBox.Show;
                             string msg = AppStrings.RedirectFailedText();
                             string caption = AppStrings.RedirectFailedCaption();
                             // MessageBox.Show must run on the UI thread, so it is invoked through
                             // the list-view with text and caption only.
-                            listView.Invoke( df, new Object[] { msg, caption } );
+                            listView.Invoke( showMessage, new Object[] { msg, caption } );
                             break;
                         }
                     }
@@ -596,8 +596,8 @@ namespace App.Printing
         /// <returns>true if any printer selected; otherwise false.</returns>
         public bool HasSelection()
         {
-            // -1 is NoSelection, the value set at start-up and whenever the selection is cleared.
-            return !( -1 == selectedIndex );
+            // NoSelection is the value set at start-up and whenever the selection is cleared.
+            return !( NoSelection == selectedIndex );
         }
 
         /// <summary>
@@ -674,7 +674,7 @@ namespace App.Printing
                 mainForm.GridController.Clear();
                 mainForm.StatusUpdater.Clear();
                 // Resets to no selection, so the next pick of any printer is treated as a change.
-                selectedIndex = -1;
+                selectedIndex = NoSelection;
             }
             else
             {
@@ -937,7 +937,7 @@ namespace App.Printing
             mainForm.StatusUpdater.Clear();
             printers = null;
             listView.Clear();
-            selectedIndex = -1;
+            selectedIndex = NoSelection;
             listView.Enabled = false;
             loaderThread = new Thread( new ThreadStart( LoadPrinters ) );
             loaderThread.Start();
@@ -1013,7 +1013,7 @@ namespace App.Printing
                 msg = AppStrings.ExportIntro();
             }
             msg = msg + AppStrings.ExportPrinterPrefix() + p.GetName()
-                 + AppStrings.ExportMiddle() + LocalizedResources.LoadText02() + AppStrings.ExportSuffix();
+                 + AppStrings.ExportMiddle() + LocalizedResources.LoadProductName() + AppStrings.ExportSuffix();
 
             if ( MessageBox.Show( msg, AppStrings.ExportCaption(), MessageBoxButtons.OKCancel ) != DialogResult.OK )
             {
@@ -1068,7 +1068,7 @@ namespace App.Printing
                 msg = AppStrings.ImportIntro();
             }
             msg = msg + AppStrings.ImportPrinterPrefix() + p.GetName()
-                + AppStrings.ImportMiddle() + LocalizedResources.LoadText02() + AppStrings.ImportSuffix();
+                + AppStrings.ImportMiddle() + LocalizedResources.LoadProductName() + AppStrings.ImportSuffix();
 
             if ( MessageBox.Show( msg, AppStrings.ImportCaption(), MessageBoxButtons.OKCancel ) != DialogResult.OK )
             {
@@ -1217,7 +1217,7 @@ namespace App.Printing
                 p.ReloadJobs();
                 // The selected index is cleared first so ShowSelected sees a change and shows the
                 // printer again with the job dispatcher selected.
-                selectedIndex = -1;
+                selectedIndex = NoSelection;
                 ShowSelected( true );
                 UpdateItem( ref item, ref p );
             }
@@ -1334,25 +1334,25 @@ namespace App.Printing
             item.BeginEdit();
         }
 
-        public void RunTransfer( ref FileItem sp, ref FileItem dp, int sjid, int ts, bool m )
+        public void RunTransfer( ref FileItem source, ref FileItem target, int targetIndex, int ts, bool copy )
         {
             mainForm.Cursor = Cursors.WaitCursor;
 
             PrintJob[] jobs = mainForm.GridController.GetSelectedJobs();
 
-            // Finds the list position whose Tag equals sjid. If none matches, dpi ends equal to
-            // Items.Count, and PrintJobs would then index past the end when it refreshes the
+            // Finds the list position whose Tag equals targetIndex. If none matches, di ends equal
+            // to Items.Count, and PrintJobs would then index past the end when it refreshes the
             // target.
-            int dpi = 0;
-            for ( ; dpi < listView.Items.Count; dpi++ )
+            int di = 0;
+            for ( ; di < listView.Items.Count; di++ )
             {
-                if ( Convert.ToInt32( listView.Items[dpi].Tag ) == sjid )
+                if ( Convert.ToInt32( listView.Items[di].Tag ) == targetIndex )
                 {
                     break;
                 }
             }
 
-            bool allSuccess = PrintJobs( ref sp, ref dp, dpi, ref jobs, ts, m );
+            bool allSuccess = PrintJobs( ref source, ref target, di, ref jobs, ts, copy );
             mainForm.Cursor = Cursors.Default;
             if ( !allSuccess )
             {
@@ -1360,30 +1360,30 @@ namespace App.Printing
             }
         }
 
-        public void RunCopy( ref FileItem sp, ref FileItem dp, int sp1, bool m )
+        public void RunCopy( ref FileItem source, ref FileItem target, int targetIndex, bool copy )
         {
             // RunCopy always uses a wait setting of 1.
             int ts = 1;
             mainForm.Cursor = Cursors.WaitCursor;
 
-            int n = sp.GetJobCount();
+            int n = source.GetJobCount();
             PrintJob[] jobs = new PrintJob[n];
             for ( int i = 0; i < n; i++ )
             {
-                jobs[i] = sp.GetJob( i );
+                jobs[i] = source.GetJob( i );
             }
 
             // Same search as in RunTransfer, by printer index in the Tag.
             int di = 0;
             for ( ; di < listView.Items.Count; di++ )
             {
-                if ( Convert.ToInt32( listView.Items[di].Tag ) == sp1 )
+                if ( Convert.ToInt32( listView.Items[di].Tag ) == targetIndex )
                 {
                     break;
                 }
             }
 
-            bool ok = PrintJobs( ref sp, ref dp, di, ref jobs, ts, m );
+            bool ok = PrintJobs( ref source, ref target, di, ref jobs, ts, copy );
             mainForm.Cursor = Cursors.Default;
             if ( !ok )
             {
@@ -1433,19 +1433,19 @@ namespace App.Printing
 
             tmi1 = new ToolStripMenuItem();
             tmi1.Text = AppStrings.PauseAllMenu();
-            tmi1.Image = LocalizedResources.LoadIcon09();
+            tmi1.Image = LocalizedResources.LoadPauseIcon();
             tmi1.Click += new EventHandler( OnPauseAllClick );
             dropDownButton.DropDownItems.Add( tmi1 );
 
             tmi1 = new ToolStripMenuItem();
             tmi1.Text = AppStrings.ResumeAllMenu();
-            tmi1.Image = LocalizedResources.LoadIcon15();
+            tmi1.Image = LocalizedResources.LoadResumeIcon();
             tmi1.Click += new EventHandler( OnResumeAllClick );
             dropDownButton.DropDownItems.Add( tmi1 );
 
             tmi1 = new ToolStripMenuItem();
             tmi1.Text = AppStrings.ReloadMenu();
-            tmi1.Image = LocalizedResources.LoadIcon14();
+            tmi1.Image = LocalizedResources.LoadRefreshIcon();
             tmi1.Click += new EventHandler( OnReloadClick );
             dropDownButton.DropDownItems.Add( tmi1 );
 
@@ -1481,8 +1481,8 @@ namespace App.Printing
 
             dropDownButton.DropDownItems.Add( new ToolStripSeparator() );
 
-            int snpi = RegistrySettings.GetJobColumnWidth();
-            int spckd = RegistrySettings.GetPrinterColumnWidth();
+            int jobColumnSetting = RegistrySettings.GetJobColumnWidth();
+            int printerColumnSetting = RegistrySettings.GetPrinterColumnWidth();
 
             ToolStripComboBox tcb = null;
 
@@ -1493,7 +1493,7 @@ namespace App.Printing
             tcb.DropDownClosed += new EventHandler( OnColumnOptionClosed );
             // The stored setting is used directly as the combo index, so it must be 0 or 1. Any
             // other value makes setting SelectedIndex throw.
-            tcb.SelectedIndex = snpi;
+            tcb.SelectedIndex = jobColumnSetting;
             jobColumnItemIndex = settingsMenu.DropDownItems.Add( tcb );
 
             tcb = new ToolStripComboBox();
@@ -1501,7 +1501,7 @@ namespace App.Printing
             tcb.Items.Insert( 1, new ComboOption( AppStrings.PrinterColumnOption2(), 1 ) );
             tcb.DropDownStyle = ComboBoxStyle.DropDownList;
             tcb.DropDownClosed += new EventHandler( OnColumnOptionClosed );
-            tcb.SelectedIndex = spckd;
+            tcb.SelectedIndex = printerColumnSetting;
             printerColumnItemIndex = settingsMenu.DropDownItems.Add( tcb );
 
             actionsMenu = new ToolStripMenuItem();
@@ -1511,7 +1511,7 @@ namespace App.Printing
             tmi1 = new ToolStripMenuItem();
             tmi = new ToolStripMenuItem();
             tmi1.Text = tmi.Text = AppStrings.PauseMenu();
-            tmi.Image = tmi1.Image = LocalizedResources.LoadIcon09();
+            tmi.Image = tmi1.Image = LocalizedResources.LoadPauseIcon();
             tmi1.Click += new EventHandler( OnPauseClick );
             tmi.Click += new EventHandler( OnPauseClick );
             // The context menu and the actions menu get separate items with the same handler. The
@@ -1524,7 +1524,7 @@ namespace App.Printing
             tmi1 = new ToolStripMenuItem();
             tmi = new ToolStripMenuItem();
             tmi1.Text = tmi.Text = AppStrings.ResumeMenu();
-            tmi.Image = tmi1.Image = LocalizedResources.LoadIcon15();
+            tmi.Image = tmi1.Image = LocalizedResources.LoadResumeIcon();
             tmi1.Click += new EventHandler( OnResumeClick );
             tmi.Click += new EventHandler( OnResumeClick );
             resumeItemIndex = contextMenu.Items.Add( tmi1 );
@@ -1536,7 +1536,7 @@ namespace App.Printing
             tmi1 = new ToolStripMenuItem();
             tmi = new ToolStripMenuItem();
             tmi1.Text = tmi.Text = AppStrings.OptionsMenu();
-            tmi.Image = tmi1.Image = LocalizedResources.LoadIcon03();
+            tmi.Image = tmi1.Image = LocalizedResources.LoadOptionsIcon();
             tmi1.Click += new EventHandler( OnOptionsClick );
             tmi.Click += new EventHandler( OnOptionsClick );
             contextMenu.Items.Add( tmi1 );
@@ -1555,7 +1555,7 @@ namespace App.Printing
             tmi1 = new ToolStripMenuItem();
             tmi = new ToolStripMenuItem();
             tmi1.Text = tmi.Text = AppStrings.DeleteCaption();
-            tmi1.Image = tmi.Image = LocalizedResources.LoadIcon02();
+            tmi1.Image = tmi.Image = LocalizedResources.LoadDeleteIcon();
             tmi1.ShortcutKeys = tmi.ShortcutKeys = Keys.Delete;
             tmi1.ShowShortcutKeys = tmi.ShowShortcutKeys = true;
             tmi1.Click += new EventHandler( OnDeleteClick );
@@ -1569,7 +1569,7 @@ namespace App.Printing
             tmi1 = new ToolStripMenuItem();
             tmi = new ToolStripMenuItem();
             tmi1.Text = tmi.Text = AppStrings.RefreshMenu();
-            tmi.Image = tmi1.Image = LocalizedResources.LoadIcon14();
+            tmi.Image = tmi1.Image = LocalizedResources.LoadRefreshIcon();
             tmi1.ShortcutKeys = tmi.ShortcutKeys = Keys.F5;
             tmi1.ShowShortcutKeys = tmi.ShowShortcutKeys = true;
             tmi1.Click += new EventHandler( OnRefreshClick );
@@ -1611,7 +1611,7 @@ namespace App.Printing
             tmi1 = new ToolStripMenuItem();
             tmi = new ToolStripMenuItem();
             tmi1.Text = tmi.Text = AppStrings.DetailsCaption();
-            tmi1.Image = tmi.Image = LocalizedResources.LoadIcon19();
+            tmi1.Image = tmi.Image = LocalizedResources.LoadDetailsIcon();
             tmi1.Click += new EventHandler( OnDetailsClick );
             tmi.Click += new EventHandler( OnDetailsClick );
             contextMenu.Items.Add( tmi1 );
@@ -1642,11 +1642,11 @@ namespace App.Printing
             {
                 actionsMenu.Enabled = true;
 
-                bool sp = GetSelectedPrinter().IsPaused();
+                bool paused = GetSelectedPrinter().IsPaused();
                 // Resume is enabled only when the printer is paused, and pause only when it is
                 // not. Both menus are updated together using the shared indexes.
-                contextMenu.Items[resumeItemIndex].Enabled = actionsMenu.DropDownItems[resumeItemIndex].Enabled = sp;
-                contextMenu.Items[pauseItemIndex].Enabled = actionsMenu.DropDownItems[pauseItemIndex].Enabled = !sp;
+                contextMenu.Items[resumeItemIndex].Enabled = actionsMenu.DropDownItems[resumeItemIndex].Enabled = paused;
+                contextMenu.Items[pauseItemIndex].Enabled = actionsMenu.DropDownItems[pauseItemIndex].Enabled = !paused;
             }
             else
             {
@@ -1683,9 +1683,9 @@ namespace App.Printing
         {
             // Toggles the check mark and stores the new value, then sorts again, since the sort
             // may depend on this setting.
-            bool difpc = (((ToolStripMenuItem)settingsMenu.DropDownItems[getStartedItemIndex]).Checked);
-            (((ToolStripMenuItem)settingsMenu.DropDownItems[getStartedItemIndex]).Checked) = !difpc;
-            RegistrySettings.SetGetStartedShown( !difpc );
+            bool shown = (((ToolStripMenuItem)settingsMenu.DropDownItems[getStartedItemIndex]).Checked);
+            (((ToolStripMenuItem)settingsMenu.DropDownItems[getStartedItemIndex]).Checked) = !shown;
+            RegistrySettings.SetGetStartedShown( !shown );
             SortItems();
         }
 
@@ -1695,10 +1695,10 @@ namespace App.Printing
         private void OnColumnOptionClosed( object s, EventArgs e )
         {
             // Both combos are saved whenever either one closes.
-            ComboOption sfppi = (ComboOption)(((ToolStripComboBox)settingsMenu.DropDownItems[jobColumnItemIndex]).SelectedItem);
-            ComboOption spplcd = (ComboOption)(((ToolStripComboBox)settingsMenu.DropDownItems[printerColumnItemIndex]).SelectedItem);
-            RegistrySettings.SetJobColumnWidth( sfppi.GetValue() );
-            RegistrySettings.SetPrinterColumnWidth( spplcd.GetValue() );
+            ComboOption jobColumnOption = (ComboOption)(((ToolStripComboBox)settingsMenu.DropDownItems[jobColumnItemIndex]).SelectedItem);
+            ComboOption printerColumnOption = (ComboOption)(((ToolStripComboBox)settingsMenu.DropDownItems[printerColumnItemIndex]).SelectedItem);
+            RegistrySettings.SetJobColumnWidth( jobColumnOption.GetValue() );
+            RegistrySettings.SetPrinterColumnWidth( printerColumnOption.GetValue() );
             SortItems();
         }
 

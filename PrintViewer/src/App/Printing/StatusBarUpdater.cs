@@ -42,16 +42,16 @@ namespace App.Printing
         /// 処理実行モードとして使用する。
         /// </summary>
         /// <returns>常にfalse</returns>
-        public bool IsIdle()
+        public bool IsBusy()
         {
-            // Both checks are fixed, so callers never see an idle or error state from this class.
+            // Both checks are fixed, so callers never see this class busy or printing.
             return false;
         }
         /// <summary>
         /// 印刷実行モードとして使用する。
         /// </summary>
         /// <returns>常にfalse</returns>
-        public bool HasError()
+        public bool IsPrinting()
         {
             return false;
         }
