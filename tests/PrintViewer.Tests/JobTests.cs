@@ -251,13 +251,19 @@ namespace PrintViewer.Tests
 
                 Assert.Equal(new[] { "Team Photo.jpg", "Site Plan.dwg", "Quarterly Report.docx", "Meeting Notes.txt", "Invoice 1042.pdf" },
                     session.Form.jobs.jobsList.Items.Cast<ListViewItem>().Select(item => item.Text));
-                Assert.Equal(new[] { "Office Laser\r (5 jobs)", "Photo Inkjet\r (2 jobs)", "Label Printer\r (1 job)", "Archive\r (0 jobs)" },
-                    session.Control<ListView>("PrintersList").Items.Cast<ListViewItem>().Select(item => item.Text));
+                string[] printersByJobs = { "Office Laser\r (5 jobs)", "Photo Inkjet\r (2 jobs)", "Label Printer\r (1 job)", "Archive\r (0 jobs)" };
+                Assert.Equal(printersByJobs, session.Control<ListView>("PrintersList").Items.Cast<ListViewItem>().Select(item => item.Text));
                 Assert.Equal(View.List, session.Control<ListView>("PrintersList").View);
                 Assert.Equal(Settings.JOB_ICONS.JOBS_DETAILS, Settings.GetJobIcons());
                 Assert.Equal(Settings.PRINTER_ICONS.PRINTER_SMALL_ICONS, Settings.GetPrinterIcons());
                 Assert.Equal(new[] { 2, 2, 2, 2 }, new[] { Settings.GetJobsSortItem(), Settings.GetJobsSortOrder(), Settings.GetPrinterSortItem(), Settings.GetPrinterSortOrder() });
                 Assert.Equal(240, Settings.GetJobCol(Settings.JOB_COLS.JOB_DOCUMENT_COL, 0));
+
+                // A new start with the printers sorted by jobs finds them all and lists them so
+                session.Form.Close();
+                Session.Pump(() => session.Form.IsDisposed);
+                session.Start();
+                Assert.Equal(printersByJobs, session.Control<ListView>("PrintersList").Items.Cast<ListViewItem>().Select(item => item.Text));
             }
         }
 

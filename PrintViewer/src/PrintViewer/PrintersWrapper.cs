@@ -108,10 +108,11 @@ namespace PrintViewer
                 // It stays fixed when the list is re-sorted, unlike Item.Index, so lookups into
                 // Printers use Tag.
                 item.Tag = printersList.Items.Count;
-                printersList.Items.Add(item);
 
-                // Set the printer attributes and add it to the list
+                // Set the printer attributes and add it to the list; the list sorts on adding, so
+                // the label comes first
                 SetPrinterLabel(ref item,ref found);
+                printersList.Items.Add(item);
             });
 
             // Update status
